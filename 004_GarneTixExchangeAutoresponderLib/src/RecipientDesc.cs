@@ -1,0 +1,10 @@
+using Microsoft.Exchange.Data.Transport.Email;
+
+namespace GarneTix.ExchangeAutoresponder.Library
+{
+    public class RecipientDesc
+    {
+        public RecipientType RecipientType { get; set; }
+        public EmailRecipient EmailRecipient { get; set; }
+    }
+}

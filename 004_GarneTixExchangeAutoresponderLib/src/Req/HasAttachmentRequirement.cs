@@ -1,0 +1,7 @@
+namespace GarneTix.ExchangeAutoresponder.Library.Req
+{
+    public class HasAttachmentRequirement : IRequirement
+    {     
+        public HasAttachmentRequirement() {}
+    }
+}
