@@ -73,7 +73,7 @@ namespace GarneTix.ExchangeAutoresponder.Library
                     conditionsElem.AppendChild(conditionElem);
                 }
                 // Any match type other than All is written as "any".
-                conditionsElem.SetAttribute("type", rule.Conditions.MatchType == AllOrAnyType.All ? "all" : "any");
+                conditionsElem.SetAttribute("type", rule.Conditions.MatchType == Req.RequirementsMatchType.ALL ? "all" : "any");
                 ruleElem.AppendChild(conditionsElem);
 
                 // Exceptions
@@ -85,7 +85,7 @@ namespace GarneTix.ExchangeAutoresponder.Library
                         continue;
                     requirementsElem.AppendChild(requirementElem);
                 }
-                requirementsElem.SetAttribute("type", rule.Exceptions.MatchType == AllOrAnyType.All ? "all" : "any");
+                requirementsElem.SetAttribute("type", rule.Exceptions.MatchType == Req.RequirementsMatchType.ALL ? "all" : "any");
                 ruleElem.AppendChild(requirementsElem);
 
                 // Autoreply

@@ -36,12 +36,12 @@ namespace GarneTix.ExchangeAutoresponder.Library.SettingsReader
                             if (grandRule.Name == "conditions")
                             {
                                 cRule.Conditions.Items = this.ParseRequirement(grandRule);
-                                cRule.Conditions.MatchType = grandRule.Attributes["type"].InnerText == "any" ? RequirementsMatchType.Any : RequirementsMatchType.All;
+                                cRule.Conditions.MatchType = grandRule.Attributes["type"].InnerText == "any" ? RequirementsMatchType.ANY : RequirementsMatchType.ALL;
                             }
                             else if (grandRule.Name == "exceptions")
                             {
                                 cRule.Exceptions.Items = this.ParseRequirement(grandRule);
-                                cRule.Exceptions.MatchType = grandRule.Attributes["type"].InnerText == "all" ? RequirementsMatchType.All : RequirementsMatchType.Any;
+                                cRule.Exceptions.MatchType = grandRule.Attributes["type"].InnerText == "all" ? RequirementsMatchType.ALL : RequirementsMatchType.ANY;
                             }
                             else if (grandRule.Name == "autoreply")
                             {
@@ -149,7 +149,7 @@ namespace GarneTix.ExchangeAutoresponder.Library.SettingsReader
                                 tc.TimeRangeTo = tmTo;
                                 // With the pattern enabled the item is weekly. Without it the item
                                 // is date based, but it still carries the parsed weekday set.
-                                tc.Type = isEnablePattern ? TimeScheduleCustomType.Week : TimeScheduleCustomType.Date;
+                                tc.Type = isEnablePattern ? TimeScheduleCustomType.Weekly : TimeScheduleCustomType.Continuous;
                                 tc.WeeklyPattern = ppttrn;
 
                                 cRule.Time.CustomItems.Add(tc);
@@ -172,7 +172,7 @@ namespace GarneTix.ExchangeAutoresponder.Library.SettingsReader
                     string typeString = grandChild.Attributes["type"].InnerText;
                     // Only "wildcards" in any case means wildcard matching. Any other value,
                     // including an empty one, means exact matching.
-                    ValueMatchType vt = typeString.Equals("wildcards", StringComparison.InvariantCultureIgnoreCase) ? ValueMatchType.Wildcards : ValueMatchType.Exact;
+                    ValueMatchType vt = typeString.Equals("wildcards", StringComparison.InvariantCultureIgnoreCase) ? ValueMatchType.WILDCARDS : ValueMatchType.EXACT;
                     list.Add(new SenderRequirement(addr, vt));
                 }
                 else if (grandChild.Name == "recipient") {
@@ -180,7 +180,7 @@ namespace GarneTix.ExchangeAutoresponder.Library.SettingsReader
                     string typeString = grandChild.Attributes["type"].InnerText;
                     string searchString = grandChild.Attributes["search"].InnerText;
                     string matchString = grandChild.Attributes["match"].InnerText;
-                    ValueMatchType vt = typeString.Equals("wildcards", StringComparison.InvariantCultureIgnoreCase) ? ValueMatchType.Wildcards : ValueMatchType.Exact;
+                    ValueMatchType vt = typeString.Equals("wildcards", StringComparison.InvariantCultureIgnoreCase) ? ValueMatchType.WILDCARDS : ValueMatchType.EXACT;
                     RecipientSearchInType si = RecipientSearchInTypeExt.FromString(searchString);
                     RecipientRequirement rr = new RecipientRequirement();
                     rr.Address = addr;
@@ -192,7 +192,7 @@ namespace GarneTix.ExchangeAutoresponder.Library.SettingsReader
                 else if (grandChild.Name == "subject") {
                     string val = grandChild.Attributes["value"].InnerText;
                     string typeString = grandChild.Attributes["type"].InnerText;
-                    ValueMatchType vt = typeString.Equals("wildcards", StringComparison.InvariantCultureIgnoreCase) ? ValueMatchType.Wildcards : ValueMatchType.Exact;
+                    ValueMatchType vt = typeString.Equals("wildcards", StringComparison.InvariantCultureIgnoreCase) ? ValueMatchType.WILDCARDS : ValueMatchType.EXACT;
                     list.Add(new SubjectRequirement(val, vt));
                 }
             }

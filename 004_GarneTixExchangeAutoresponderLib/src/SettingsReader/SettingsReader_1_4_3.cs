@@ -59,12 +59,12 @@ namespace GarneTix.ExchangeAutoresponder.Library.SettingsReader
                                 // Conditions default to All unless the type is exactly "any".
                                 // Exceptions below default the other way, to Any unless the type
                                 // is exactly "all".
-                                cRule.Conditions.MatchType = grandRule.Attributes["type"].InnerText == "any" ? RequirementsMatchType.Any : RequirementsMatchType.All;
+                                cRule.Conditions.MatchType = grandRule.Attributes["type"].InnerText == "any" ? RequirementsMatchType.ANY : RequirementsMatchType.ALL;
                             }
                             else if (grandRule.Name == "exceptions")
                             {
                                 cRule.Exceptions.Items = this.ParseRequirement(grandRule);
-                                cRule.Exceptions.MatchType = grandRule.Attributes["type"].InnerText == "all" ? RequirementsMatchType.All : RequirementsMatchType.Any;
+                                cRule.Exceptions.MatchType = grandRule.Attributes["type"].InnerText == "all" ? RequirementsMatchType.ALL : RequirementsMatchType.ANY;
                             }
                             else if (grandRule.Name == "autoreply")
                             {
@@ -85,7 +85,7 @@ namespace GarneTix.ExchangeAutoresponder.Library.SettingsReader
                                     // This sets the recipients type from the older flag. A
                                     // "sender" child later in the loop overwrites it through its
                                     // "original-type" attribute.
-                                    cRule.AutoreplyDesc.Recipients.Type = yes ? RecipientsType.ALL_RECIPIENTS : RecipientsType.SELF;
+                                    cRule.AutoreplyDesc.Recipients.Type = yes ? RecipientsType.REPLY_TO_ADDRESS : RecipientsType.ORIGINAL_SENDER;
                                 }
 
                                 foreach (XmlNode innerRule in grandRule.ChildNodes)

@@ -84,7 +84,7 @@ namespace GarneTix.ExchangeAutoresponder.Library.TimeScheduler
 
             return days;
         }
-        public static bool In(WeekDays lhs, DayOfWeek rhs)
+        public static bool In(this WeekDays lhs, DayOfWeek rhs)
         {
             switch (rhs)
             {
