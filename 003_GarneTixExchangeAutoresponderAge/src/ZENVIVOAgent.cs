@@ -267,11 +267,11 @@ namespace GarneTix.ExchangeAutoresponder.Agent
                 // By default the reply goes to the From header address, not the envelope sender.
                 string senderRecipient = mailItem.Message.From.SmtpAddress;
 
-                log.Info("use reply-to address {0}", desc.Recipients.Type == RecipientsType.from_reply_to_header ? "enabled" : "not enabled");
+                log.Info("use reply-to address {0}", desc.Recipients.Type == RecipientsType.REPLY_TO_ADDRESS ? "enabled" : "not enabled");
 
                 // replyToHeader can hold several comma-joined addresses. SendAutoReply splits them
                 // again.
-                if (desc.Recipients.Type == RecipientsType.from_reply_to_header)
+                if (desc.Recipients.Type == RecipientsType.REPLY_TO_ADDRESS)
                 {
                     if (string.IsNullOrEmpty(replyToHeader.Trim()))
                     {
@@ -293,37 +293,37 @@ namespace GarneTix.ExchangeAutoresponder.Agent
 
                 switch (desc.Sender.Type)
                 {
-                    case SenderType.original:
+                    case SenderType.CUSTOM:
 
                         mailSender = desc.Sender.Address;
                         log.Info("auto reply sender address: {0}", mailSender);
 
                         break;
 
-                    case SenderType.reply_to:
+                    case SenderType.MESSAGE_RECIPIENT:
 
-                        // When several recipients match, the delivery option decides. once and
-                        // from_each return without sending, and from_custom uses a fixed address.
+                        // When several recipients match, the delivery option decides. DO_NOT_SEND
+                        // and SEND_FROM_EACH return without sending, and SEND_FROM_CUSTOM uses a fixed address.
                         if (checker.MatchedRecipientCount > 1)
                         {
                             log.Info("matched multiple recipients: {0}", checker.MatchedRecipientCount);
 
                             switch (desc.Delivery.Type)
                             {
-                                case DeliveryType.once:
+                                case DeliveryType.DO_NOT_SEND:
 
                                     log.Info("option 'do not send when multiple recipients' is selected, skipping sending autoreply");
 
                                     return;
 
-                                case DeliveryType.from_custom:
+                                case DeliveryType.SEND_FROM_CUSTOM:
 
                                     mailSender = desc.Delivery.Address;
                                     log.Info("using custom sender: {0}", mailSender);
 
                                     break;
 
-                                case DeliveryType.from_each:
+                                case DeliveryType.SEND_FROM_EACH:
 
                                     log.Info("send from each not implemented, skipping sending autoreply");
 
@@ -365,7 +365,7 @@ namespace GarneTix.ExchangeAutoresponder.Agent
                 }
 
 
-                LicenseType licenseType = licenseDesc.IsPresent ? licenseDesc.Type : LicenseType.unregistered;
+                LicenseType licenseType = licenseDesc.IsPresent ? licenseDesc.Type : LicenseType.DEMO;
 
                 SendAutoReply(mailSender, senderRecipient, mailSubject, matchedRule.Template, licenseType, matchedRule.AutoreplyDesc.ReplyTo);
 
@@ -384,8 +384,8 @@ namespace GarneTix.ExchangeAutoresponder.Agent
         }
 
         /// <summary>
-        /// Returns true when a reply may be sent, and false once the counter reports that the pair
-        /// has exceeded Max replies within Interval units of Per. The time comes from the
+        /// Returns true when a reply may be sent, and false once the pair already had Max replies
+        /// within Interval units of Per (the counter's earlier count GE Max). The time comes from the
         /// environment context.
         /// </summary>
         private bool checkProtection(IContext context, ProtectionDesc protection, string sender, string recipient)
@@ -401,7 +401,7 @@ namespace GarneTix.ExchangeAutoresponder.Agent
             int interval = protection.Interval;
             int max = protection.Max;
 
-            bool exceeded = counter.Check(key, max, ComparisonType.less_than, interval, intervalType, envContext.DateTimeNow);
+            bool exceeded = counter.Check(key, max, ComparisonType.GE, interval, intervalType, envContext.DateTimeNow);
 
             if (exceeded)
             {
@@ -452,9 +452,9 @@ namespace GarneTix.ExchangeAutoresponder.Agent
 
             if (replyTo.Enabled)
             {
-                // default_sender_on reuses the reply's own sender. Any other type uses the
+                // SENDER_ADDRESS reuses the reply's own sender. Any other type uses the
                 // configured address.
-                string replyToHeaderValue = replyTo.Type == GarneTix.ExchangeAutoresponder.Library.AutoReply.ReplyToHeaderType.default_sender_on ? sender : replyTo.Address;
+                string replyToHeaderValue = replyTo.Type == GarneTix.ExchangeAutoresponder.Library.AutoReply.ReplyToHeaderType.SENDER_ADDRESS ? sender : replyTo.Address;
 
                 log.Info("autoreply header {0}:{1}", "Reply-To", replyToHeaderValue);
 
@@ -466,23 +466,23 @@ namespace GarneTix.ExchangeAutoresponder.Agent
 
             log.Info("autoreply body length: {0}", body.Length);
 
-            // The footer is added for unregistered and donation licenses and for any type not
-            // listed. The four personal and site types leave it out.
+            // The footer is added for DEMO and FREEWARE licenses and for any type not listed.
+            // FULL, FULL_EXPIRATION, TRIAL and BETA leave it out.
             bool useEmbeddedAds = true;
 
             switch (licenseType)
             {
-                case LicenseType.unregistered:
+                case LicenseType.DEMO:
                     break;
 
-                case LicenseType.personal_offline:
-                case LicenseType.personal_online:
-                case LicenseType.site_offline:
-                case LicenseType.site_online:
+                case LicenseType.FULL:
+                case LicenseType.FULL_EXPIRATION:
+                case LicenseType.TRIAL:
+                case LicenseType.BETA:
                     useEmbeddedAds = false;
                     break;
 
-                case LicenseType.donation:
+                case LicenseType.FREEWARE:
                     break;
             }
 
