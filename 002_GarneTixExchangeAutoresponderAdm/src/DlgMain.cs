@@ -125,27 +125,27 @@ namespace GarneTix.ExchangeAutoresponder.Admin
 				{
 					switch (licDesc.Type)
 					{
-						case LicenseType.Lifetime:
+						case LicenseType.FULL:
 							this.wndLinkLicensing.Enabled = false;
 							// The "\r\n" splits the text over the two lines the 31-pixel-high
 							// label holds.
 							this.wndLinkLicensing.Text = "This product is licensed to:\r\n" + licDesc.RegisteredBy;
 							break;
-						case LicenseType.Time:
+						case LicenseType.FULL_EXPIRATION:
 							this.wndLinkLicensing.Enabled = false;
 							string str = String.Format("{0}\r\nLicense will expire on: {1}",
 								licDesc.RegisteredBy,
 								licDesc.ExpiryDate.ToShortDateString());
 							this.wndLinkLicensing.Text = str;
 							break;
-						case LicenseType.Alternative:
+						case LicenseType.TRIAL:
 							this.wndLinkLicensing.Enabled = false;
 							this.wndLinkLicensing.Text =
 								"Trial license will expire on:\r\n" +
 								licDesc.ExpiryDate.ToShortDateString();
 							break;
-						// Trial and any unlisted licence type fall back to the demo text.
-						case LicenseType.Trial:
+						// DEMO and any unlisted licence type fall back to the demo text.
+						case LicenseType.DEMO:
 						default:
 							this.wndLinkLicensing.Enabled = true;
 							this.wndLinkLicensing.Text = "Application works in DEMO mode!";

@@ -133,16 +133,16 @@ namespace GarneTix.ExchangeAutoresponder.Admin {
 					wndLabelLicenseType.ForeColor = Color.Red;
 				} else {
 					switch (licenseDesc.Type) {
-						case GarneTix.ExchangeAutoresponder.Library.LicenseType.Licensed_Maintenance:
+						case GarneTix.ExchangeAutoresponder.Library.LicenseType.FULL_EXPIRATION:
 							// Days truncates toward zero. An expiry 2.9 days away shows 2, and 0.5
 							// days past shows 0.
 							wndLabelLicenseType.Text = String.Format("Expire on {0} ({1} days left)", licenseDesc.ExpiryDate.ToShortDateString(), (licenseDesc.ExpiryDate-DateTime.Now).Days);
 							wndButtonEnterLicense.Visible = true;
 							break;
-						case GarneTix.ExchangeAutoresponder.Library.LicenseType.Licensed_Full:
+						case GarneTix.ExchangeAutoresponder.Library.LicenseType.FULL:
 							wndLabelLicenseType.Text = "Full";
 							break;
-						case GarneTix.ExchangeAutoresponder.Library.LicenseType.Trial:
+						case GarneTix.ExchangeAutoresponder.Library.LicenseType.TRIAL:
 							var expiryDate = licenseDesc.ExpiryDate.ToShortDateString();
 							wndLabelLicenseType.Text = String.Format("Trial (expire on {0})", expiryDate);
 							wndLinkBuy.Visible = true;
