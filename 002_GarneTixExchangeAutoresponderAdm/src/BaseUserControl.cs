@@ -1,5 +1,4 @@
 using System.Windows.Forms;
-using NLog;
 
 namespace GarneTix.ExchangeAutoresponder.Admin
 {
@@ -8,6 +7,5 @@ namespace GarneTix.ExchangeAutoresponder.Admin
 	/// </summary>
 	public class BaseUserControl : UserControl
 	{
-		protected Logger log = LogManager.GetCurrentClassLogger();
 	}
 }

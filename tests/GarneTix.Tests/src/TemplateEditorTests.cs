@@ -8,11 +8,6 @@ namespace GarneTix.Tests
 {
     public class TemplateEditorTests
     {
-        public static T Find<T>(Control parent, string name) where T : Control
-        {
-            return (T)parent.Controls.Find(name, true).Single();
-        }
-
         /// <summary>
         /// Presses a shortcut as the form's key handling sees it.
         /// </summary>
@@ -27,32 +22,13 @@ namespace GarneTix.Tests
             }
         }
 
-        /// <summary>
-        /// Answers the next DlgInsertLink that opens with these fields and OK.
-        /// </summary>
-        public static Timer AnswerInsertLink(string text, string url)
-        {
-            var timer = new Timer { Interval = 50 };
-            timer.Tick += delegate
-            {
-                var dlg = Application.OpenForms.OfType<DlgInsertLink>().FirstOrDefault();
-                if (dlg == null || !dlg.Visible) return;
-                timer.Stop();
-                dlg.DlgHyperLinkText = text;
-                dlg.DlgHyperLinkUrl = url;
-                dlg.DialogResult = DialogResult.OK;
-            };
-            timer.Start();
-            return timer;
-        }
-
         [Fact]
         public void TemplateDesignerEditsNameAndBothContents()
         {
             using (var dlg = new Designer())
             {
                 dlg.Show();
-                var ok = Find<Button>(dlg, "wndButtonOK");
+                var ok = TestData.Find<Button>(dlg, "wndButtonOK");
                 Assert.False(ok.Enabled);
                 dlg.DlgName = "  ";
                 Assert.False(ok.Enabled);
@@ -65,7 +41,7 @@ namespace GarneTix.Tests
 
                 // Alt+S shows the source, whose edits reach the designer on Alt+D and on reading.
                 dlg.Press(Keys.Alt | Keys.S);
-                var source = Find<PanelText>(dlg, "wndPanelSource");
+                var source = TestData.Find<PanelText>(dlg, "wndPanelSource");
                 Assert.True(source.Visible);
                 Assert.Equal("<p>Hi</p>", source.DlgContent);
                 source.DlgContent = "<p>Hello</p>";
@@ -77,12 +53,12 @@ namespace GarneTix.Tests
                 Assert.Equal("<p>Bye</p>", dlg.DlgHtmlContent);
 
                 dlg.Press(Keys.Alt | Keys.D2);
-                Assert.True(Find<PanelText>(dlg, "wndPanelText").Visible);
-                Assert.False(Find<PanelHtml>(dlg, "wndPanelHtml").Visible);
+                Assert.True(TestData.Find<PanelText>(dlg, "wndPanelText").Visible);
+                Assert.False(TestData.Find<PanelHtml>(dlg, "wndPanelHtml").Visible);
                 dlg.Press(Keys.Alt | Keys.S);
                 Assert.False(source.Visible);
                 dlg.Press(Keys.Alt | Keys.D1);
-                Assert.True(Find<PanelHtml>(dlg, "wndPanelHtml").Visible);
+                Assert.True(TestData.Find<PanelHtml>(dlg, "wndPanelHtml").Visible);
             }
         }
 
@@ -93,9 +69,9 @@ namespace GarneTix.Tests
             {
                 dlg.Show();
                 dlg.DlgHtmlContent = "<p>Visit </p>";
-                using (AnswerInsertLink("Home", "www.example.org"))
+                using (TestData.When<DlgInsertLink>(link => { link.DlgHyperLinkText = "Home"; link.DlgHyperLinkUrl = "www.example.org"; link.DialogResult = DialogResult.OK; }))
                 {
-                    Find<Button>(dlg, "wndButtonInsertLink").PerformClick();
+                    TestData.Find<Button>(dlg, "wndButtonInsertLink").PerformClick();
                 }
                 Assert.Contains("<A href=\"http://www.example.org\">Home</A>", dlg.DlgHtmlContent);
             }
@@ -107,23 +83,23 @@ namespace GarneTix.Tests
             using (var dlg = new DlgInsertLink())
             {
                 dlg.Show();
-                var ok = Find<Button>(dlg, "wndButtonOK");
+                var ok = TestData.Find<Button>(dlg, "wndButtonOK");
                 dlg.DlgHyperLinkText = "Home";
                 Assert.False(ok.Enabled);
                 dlg.DlgHyperLinkUrl = "https://example.org/a";
                 Assert.True(ok.Enabled);
                 Assert.Equal("<A href=\"http://example.org/a\">Home</A>", dlg.DlgHyperLinkSource);
-                Assert.Equal(dlg.DlgHyperLinkSource, Find<PanelHtmlDesigner>(dlg, "wndHtmlDesigner").DlgContent);
+                Assert.Equal(dlg.DlgHyperLinkSource, TestData.Find<PanelHtmlDesigner>(dlg, "wndHtmlDesigner").DlgContent);
 
                 dlg.DlgWebAddress = false;
                 dlg.DlgHyperLinkUrl = "mailto:desk@corp.example";
                 Assert.Equal("<A href=\"mailto:desk@corp.example\">Home</A>", dlg.DlgHyperLinkSource);
 
-                Find<Control>(dlg, "wndTextBoxSource").Text = "<a class=\"x\" href=\"http://news.example\">News</a>";
-                Assert.Equal("News", Find<TextBox>(dlg, "wndTextboxUrlText").Text);
-                Assert.Equal("http://news.example", Find<TextBox>(dlg, "wndTextboxUrlLink").Text);
-                Assert.Equal("<a class=\"x\" href=\"http://news.example\">News</a>", Find<PanelHtmlDesigner>(dlg, "wndHtmlDesigner").DlgContent);
-                Assert.False(Find<PanelHtmlDesigner>(dlg, "wndHtmlDesigner").IsDesignMode);
+                TestData.Find<Control>(dlg, "wndTextBoxSource").Text = "<a class=\"x\" href=\"http://news.example\">News</a>";
+                Assert.Equal("News", TestData.Find<TextBox>(dlg, "wndTextboxUrlText").Text);
+                Assert.Equal("http://news.example", TestData.Find<TextBox>(dlg, "wndTextboxUrlLink").Text);
+                Assert.Equal("<a class=\"x\" href=\"http://news.example\">News</a>", TestData.Find<PanelHtmlDesigner>(dlg, "wndHtmlDesigner").DlgContent);
+                Assert.False(TestData.Find<PanelHtmlDesigner>(dlg, "wndHtmlDesigner").IsDesignMode);
 
                 dlg.DlgHyperLinkText = " ";
                 Assert.False(ok.Enabled);
