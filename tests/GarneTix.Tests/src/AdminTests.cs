@@ -32,7 +32,7 @@ namespace GarneTix.Tests
         private static string Status(DlgMain dlg) { return TestData.Find<Label>(dlg, "wndLabelStatus").Text; }
         private static string Licence(DlgMain dlg) { return TestData.Find<LinkLabel>(dlg, "wndLinkLicensing").Text; }
         private static ListView Rules(DlgMain dlg) { return TestData.Find<ListView>(dlg, "wndListviewRules"); }
-        private static Button Button(Form dlg, string name) { return TestData.Find<Button>(dlg, name); }
+        private static Button Button(Control dlg, string name) { return TestData.Find<Button>(dlg, name); }
 
         private static string[] SavedRuleNames()
         {
@@ -108,9 +108,20 @@ namespace GarneTix.Tests
                     Button(dlg, "wndButtonEdit").PerformClick();
                 Assert.Equal(new[] { "A2", "B", "C" }, SavedRuleNames());
 
-                using (TestData.When<DlgWizard>(wizard => { TestData.Find<TextBox>(wizard, "wndTextName").Text = "ignored"; wizard.DialogResult = DialogResult.Cancel; }))
-                    Button(dlg, "wndButtonEdit").PerformClick();
+                using (TestData.When<DlgWizard>(wizard =>
+                {
+                    TestData.Find<TextBox>(wizard, "wndTextName").Text = "ignored";
+                    TestData.Find<PanelRequirements>(wizard, "wndConditions").AddItem(new HasAttachmentRequirement());
+                    wizard.DialogResult = DialogResult.Cancel;
+                }))
+                    list.ContextMenuStrip.Items["wndMenuEdit"].PerformClick();
                 Assert.Equal("A2", list.Items[0].SubItems[1].Text);
+                Assert.Single(((Rule)list.Items[0].Tag).Conditions.Items);
+                string opened = null;
+                using (TestData.When<DlgWizard>(wizard => { opened = wizard.Text; wizard.DialogResult = DialogResult.Cancel; }))
+                    typeof(Control).GetMethod("OnMouseDoubleClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                        .Invoke(list, new object[] { new MouseEventArgs(MouseButtons.Left, 2, 5, 5, 0) });
+                Assert.Equal("Edit Rule - A2", opened);
 
                 Button(dlg, "wndButtonState").PerformClick();
                 Assert.Equal("Disabled", list.Items[0].Text);
@@ -151,6 +162,91 @@ namespace GarneTix.Tests
             var settings = new Reader(TestData.Dir).Settings;
             Assert.Equal("spam@x.example;*@junk.example;", settings.Exclusions);
             Assert.Equal("X-Spam:yes;", settings.ExclusionsHeaders);
+        }
+
+        [Fact]
+        public void WizardEditsEveryPartOfTheRule()
+        {
+            var rule = Named("Old");
+            string bodyShown = null;
+            using (var wizard = new DlgWizard(Program.CreateContext()))
+            {
+                wizard.Rule = rule;
+                wizard.Show();
+                Func<string, Control> find = name => wizard.Controls.Find(name, true)[0];
+                find("wndTextName").Text = "New";
+                find("wndTextDescription").Text = "About";
+                ((CheckBox)find("wndCheckActive")).Checked = false;
+
+                var tabs = TestData.Find<TabControl>(wizard, "wndTabs");
+                tabs.SelectedIndex = 1;
+                var conditions = TestData.Find<PanelRequirements>(wizard, "wndConditions");
+                var kinds = TestData.Find<ComboBox>(conditions, "wndComboKind");
+                foreach (var kind in PanelRequirements.Kinds.Keys)
+                {
+                    kinds.SelectedItem = kind;
+                    Button(conditions, "wndButtonAdd").PerformClick();
+                }
+                var items = TestData.Find<ListBox>(conditions, "wndListItems");
+                items.SelectedIndex = 2;
+                var recipient = (RecipientRequirement)TestData.Find<PropertyGrid>(conditions, "wndGrid").SelectedObject;
+                recipient.Address = "support@corp.example";
+                recipient.SearchInType = RecipientSearchInType.Cc;
+                items.SelectedIndex = 0;
+                Button(conditions, "wndButtonRemove").PerformClick();
+                TestData.Find<ComboBox>(conditions, "wndComboMatch").SelectedIndex = 1;
+                TestData.Find<PanelRequirements>(wizard, "wndExceptions").AddItem(new SubjectRequirement("Spam*", ValueMatchType.WILDCARDS));
+
+                tabs.SelectedIndex = 3;
+                ((ComboBox)find("wndComboSender")).SelectedIndex = 1;
+                find("wndTextSenderAddress").Text = "desk@corp.example";
+                ((ComboBox)find("wndComboRecipients")).SelectedIndex = 1;
+                ((ComboBox)find("wndComboReplyTo")).SelectedIndex = 2;
+                find("wndTextReplyToAddress").Text = "help@corp.example";
+                ((ComboBox)find("wndComboDelivery")).SelectedIndex = 1;
+                find("wndTextDeliveryAddress").Text = "team@corp.example";
+                find("wndTextSubject").Text = "Away: ${original subject}";
+                using (TestData.When<GarneTix.TemplateEditor.DlgTemplateDesigner>(d => { bodyShown = d.DlgHtmlContent; d.DlgHtmlContent = "<p>New body</p>"; d.DialogResult = DialogResult.OK; }))
+                    Button(wizard, "wndButtonBody").PerformClick();
+
+                ((CheckBox)find("wndCheckProtection")).Checked = true;
+                ((NumericUpDown)find("wndNumMax")).Value = 3;
+                ((NumericUpDown)find("wndNumInterval")).Value = 2;
+                ((ComboBox)find("wndComboPer")).SelectedIndex = (int)IntervalUnitType.WEEK;
+
+                tabs.SelectedIndex = 5;
+                ((ComboBox)find("wndComboTime")).SelectedIndex = 2;
+                Button(wizard, "wndButtonAddCustom").PerformClick();
+                Button(wizard, "wndButtonAddCustom").PerformClick();
+                ((GarneTix.ExchangeAutoresponder.Library.TimeScheduler.TimeScheduleCustomItem)TestData.Find<PropertyGrid>(wizard, "wndGridCustom").SelectedObject).Type =
+                    GarneTix.ExchangeAutoresponder.Library.TimeScheduler.TimeScheduleCustomType.Daily;
+                Button(wizard, "wndButtonRemoveCustom").PerformClick();
+                Button(wizard, "wndButtonOK").PerformClick();
+            }
+
+            Assert.Equal("Thanks for your email.", bodyShown);
+            Assert.Equal(new object[] { "New", "About", false, "<p>New body</p>" }, new object[] { rule.Name, rule.Description, rule.Active, rule.Template.Content });
+            Assert.Equal(new[] { "Sender is *@example.com", "Recipient (cc) is support@corp.example", "Subject is *", "All messages", "Has attachment", "Has no attachment" },
+                rule.Conditions.Items.Select(PanelRequirements.Describe));
+            Assert.Equal(RequirementsMatchType.ANY, rule.Conditions.MatchType);
+            Assert.IsType<SubjectRequirement>(rule.Exceptions.Items.Single());
+            var reply = rule.AutoreplyDesc;
+            Assert.Equal(new object[] { SenderType.CUSTOM, "desk@corp.example", RecipientsType.REPLY_TO_ADDRESS, true, ReplyToHeaderType.CUSTOM, "help@corp.example", DeliveryType.SEND_FROM_CUSTOM, "team@corp.example", "Away: ${original subject}" },
+                new object[] { reply.Sender.Type, reply.Sender.Address, reply.Recipients.Type, reply.ReplyTo.Enabled, reply.ReplyTo.Type, reply.ReplyTo.Address, reply.Delivery.Type, reply.Delivery.Address, reply.Content.Subject });
+            Assert.Equal(new object[] { true, 3, 2, IntervalUnitType.WEEK }, new object[] { rule.Protection.Active, rule.Protection.Max, rule.Protection.Interval, rule.Protection.Per });
+            Assert.Equal(GarneTix.ExchangeAutoresponder.Library.TimeScheduler.TimeScheduleType.Custom, rule.Time.Type);
+            Assert.Equal("Item 1", rule.Time.CustomItems.Single().Name);
+        }
+
+        [Fact]
+        public void WebsiteHelpAndDataFolderOpenOrReportTheError()
+        {
+            using (var dlg = Start())
+            {
+                Click(TestData.Find<LinkLabel>(dlg, "wndLinkWebsite"));
+                Button(dlg, "wndButtonOnlineHelp").PerformClick();
+            }
+            Assert.All(env.Messages, m => Assert.True(m.StartsWith("Cannot go to the website.") || m.StartsWith("Cannot open online help."), m));
         }
 
         private static void Click(LinkLabel link)
