@@ -1,4 +1,7 @@
+using System;
+using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using GarneTix.LibraryCommon;
 using GarneTix.TemplateEditor;
@@ -59,6 +62,32 @@ namespace GarneTix.Tests
                 Assert.False(source.Visible);
                 dlg.Press(Keys.Alt | Keys.D1);
                 Assert.True(TestData.Find<PanelHtml>(dlg, "wndPanelHtml").Visible);
+            }
+        }
+
+        [Fact]
+        public void OptionsMenuImportsFilesAndClearsBoth()
+        {
+            var html = Path.Combine(Path.GetTempPath(), "import-test.html");
+            var text = Path.Combine(Path.GetTempPath(), "import-test.txt");
+            File.WriteAllText(html, "<p>Imported</p>");
+            File.WriteAllText(text, "Imported text");
+            using (var dlg = new Designer())
+            {
+                dlg.Show();
+                Action<string, string> menu = (handler, file) =>
+                {
+                    using (TestData.AnswerFileDialog(file))
+                        typeof(DlgTemplateDesigner).GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(dlg, new object[] { null, EventArgs.Empty });
+                };
+                menu("OnImportPlain_Click", text);
+                Assert.Equal("Imported text", dlg.DlgTextContent);
+                Assert.True(TestData.Find<PanelText>(dlg, "wndPanelText").Visible);
+                menu("OnImportHtml_Click", html);
+                Assert.Equal("<p>Imported</p>", dlg.DlgHtmlContent);
+                Assert.True(TestData.Find<PanelHtml>(dlg, "wndPanelHtml").Visible);
+                typeof(DlgTemplateDesigner).GetMethod("OnClearBoth_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(dlg, new object[] { null, EventArgs.Empty });
+                Assert.Equal(new[] { "", "" }, new[] { dlg.DlgHtmlContent, dlg.DlgTextContent });
             }
         }
 
