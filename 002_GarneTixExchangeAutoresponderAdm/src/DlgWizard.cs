@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using GarneTix.ExchangeAutoresponder.Library;
@@ -63,15 +62,14 @@ namespace GarneTix.ExchangeAutoresponder.Admin
 			wndCheckAllDay = Row(time, "", new CheckBox { Name = "wndCheckAllDay", Text = "All &day" });
 			wndTimeFrom = Row(time, "From time:", new DateTimePicker { Name = "wndTimeFrom", Format = DateTimePickerFormat.Time, ShowUpDown = true });
 			wndTimeTo = Row(time, "To time:", new DateTimePicker { Name = "wndTimeTo", Format = DateTimePickerFormat.Time, ShowUpDown = true });
-			wndListCustom = new ListBox { Name = "wndListCustom", Height = 80, Dock = DockStyle.Fill, IntegralHeight = false };
-			wndGridCustom = new PropertyGrid { Name = "wndGridCustom", Height = 160, Dock = DockStyle.Fill, ToolbarVisible = false, HelpVisible = false };
-			wndListCustom.SelectedIndexChanged += delegate { wndGridCustom.SelectedObject = wndListCustom.SelectedIndex < 0 ? null : customItems[wndListCustom.SelectedIndex]; };
-			wndGridCustom.PropertyValueChanged += delegate { RefreshCustomItems(); };
+			var wndListCustom = new ListBox { Name = "wndListCustom", Height = 80, Dock = DockStyle.Fill, IntegralHeight = false };
+			var wndGridCustom = new PropertyGrid { Name = "wndGridCustom", Height = 160, Dock = DockStyle.Fill, ToolbarVisible = false, HelpVisible = false };
+			customItems = new ListEditor<TimeScheduleCustomItem>(wndListCustom, wndGridCustom, item => string.Format("{0} ({1})", item.Name, item.Type));
 			var customButtons = new FlowLayoutPanel { AutoSize = true };
 			var wndButtonAddCustom = new Button { Name = "wndButtonAddCustom", Text = "Add item" };
 			wndButtonAddCustom.Click += delegate { AddCustomItem(); };
 			var wndButtonRemoveCustom = new Button { Name = "wndButtonRemoveCustom", Text = "Remove item" };
-			wndButtonRemoveCustom.Click += delegate { RemoveCustomItem(); };
+			wndButtonRemoveCustom.Click += delegate { customItems.RemoveSelected(); };
 			customButtons.Controls.AddRange(new Control[] { wndButtonAddCustom, wndButtonRemoveCustom });
 			Row(time, "Custom items:", customButtons);
 			Row(time, "", wndListCustom);
@@ -123,8 +121,7 @@ namespace GarneTix.ExchangeAutoresponder.Admin
 				wndCheckAllDay.Checked = rule.Time.AllDayEnabled;
 				wndTimeFrom.Value = rule.Time.TimeRangeFrom;
 				wndTimeTo.Value = rule.Time.TimeRangeTo;
-				customItems = rule.Time.CustomItems.Select(PanelRequirements.Clone).ToList();
-				RefreshCustomItems();
+				customItems.Show(rule.Time.CustomItems);
 			}
 		}
 
@@ -156,7 +153,7 @@ namespace GarneTix.ExchangeAutoresponder.Admin
 			rule.Time.AllDayEnabled = wndCheckAllDay.Checked;
 			rule.Time.TimeRangeFrom = wndTimeFrom.Value;
 			rule.Time.TimeRangeTo = wndTimeTo.Value;
-			rule.Time.CustomItems = customItems.ToList();
+			rule.Time.CustomItems = customItems.Items.ToList();
 		}
 
 		/// <summary>
@@ -186,31 +183,9 @@ namespace GarneTix.ExchangeAutoresponder.Admin
 		private void AddCustomItem()
 		{
 			var now = DateTime.Now;
-			customItems.Add(new TimeScheduleCustomItem { Name = string.Format("Item {0}", customItems.Count + 1), Type = TimeScheduleCustomType.Weekly,
+			customItems.Add(new TimeScheduleCustomItem { Name = string.Format("Item {0}", customItems.Items.Count + 1), Type = TimeScheduleCustomType.Weekly,
 				WeeklyPattern = WeekDays.Monday | WeekDays.Tuesday | WeekDays.Wednesday | WeekDays.Thursday | WeekDays.Friday,
 				TimeAllDayEnabled = true, DateRangeFrom = now.Date, DateRangeTo = now.Date, TimeRangeFrom = now, TimeRangeTo = now });
-			RefreshCustomItems();
-			wndListCustom.SelectedIndex = customItems.Count - 1;
-		}
-
-		private void RemoveCustomItem()
-		{
-			int index = wndListCustom.SelectedIndex;
-			if (index < 0)
-				return;
-			customItems.RemoveAt(index);
-			RefreshCustomItems();
-			wndListCustom.SelectedIndex = Math.Min(index, customItems.Count - 1);
-		}
-
-		private void RefreshCustomItems()
-		{
-			int index = wndListCustom.SelectedIndex;
-			wndListCustom.Items.Clear();
-			foreach (var item in customItems)
-				wndListCustom.Items.Add(string.Format("{0} ({1})", item.Name, item.Type));
-			if (index < customItems.Count)
-				wndListCustom.SelectedIndex = index;
 		}
 
 		private static TableLayoutPanel Page(TabControl tabs, string title)
@@ -241,15 +216,13 @@ namespace GarneTix.ExchangeAutoresponder.Admin
 		private IContext context;
 		private Rule rule;
 		private string templateContent;
-		private List<TimeScheduleCustomItem> customItems = new List<TimeScheduleCustomItem>();
+		private ListEditor<TimeScheduleCustomItem> customItems;
 		private TextBox wndTextName, wndTextDescription, wndTextSenderAddress, wndTextReplyToAddress, wndTextDeliveryAddress, wndTextSubject;
 		private CheckBox wndCheckActive, wndCheckProtection, wndCheckAllDay;
 		private PanelRequirements wndConditions, wndExceptions;
 		private ComboBox wndComboSender, wndComboRecipients, wndComboReplyTo, wndComboDelivery, wndComboPer, wndComboTime;
 		private NumericUpDown wndNumMax, wndNumInterval;
 		private DateTimePicker wndDateFrom, wndDateTo, wndTimeFrom, wndTimeTo;
-		private ListBox wndListCustom;
-		private PropertyGrid wndGridCustom;
 		private Button wndButtonOK;
 	}
 }

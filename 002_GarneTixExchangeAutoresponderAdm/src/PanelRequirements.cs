@@ -31,15 +31,14 @@ namespace GarneTix.ExchangeAutoresponder.Admin
 			wndComboKind.Items.AddRange(Kinds.Keys.ToArray());
 			wndComboKind.SelectedIndex = 0;
 			var wndButtonAdd = new Button { Name = "wndButtonAdd", Text = "&Add" };
-			wndButtonAdd.Click += delegate { AddItem(Kinds[(string)wndComboKind.SelectedItem]()); };
+			wndButtonAdd.Click += delegate { editor.Add(Kinds[(string)wndComboKind.SelectedItem]()); };
 			var wndButtonRemove = new Button { Name = "wndButtonRemove", Text = "&Remove" };
-			wndButtonRemove.Click += delegate { RemoveSelected(); };
+			wndButtonRemove.Click += delegate { editor.RemoveSelected(); };
 			var top = new FlowLayoutPanel { Dock = DockStyle.Top, Height = 32 };
 			top.Controls.AddRange(new Control[] { wndComboMatch, wndComboKind, wndButtonAdd, wndButtonRemove });
-			wndListItems = new ListBox { Name = "wndListItems", Dock = DockStyle.Left, Width = 220, IntegralHeight = false };
-			wndListItems.SelectedIndexChanged += delegate { wndGrid.SelectedObject = wndListItems.SelectedIndex < 0 ? null : items[wndListItems.SelectedIndex]; };
-			wndGrid = new PropertyGrid { Name = "wndGrid", Dock = DockStyle.Fill, ToolbarVisible = false, HelpVisible = false };
-			wndGrid.PropertyValueChanged += delegate { RefreshList(); };
+			var wndListItems = new ListBox { Name = "wndListItems", Dock = DockStyle.Left, Width = 220, IntegralHeight = false };
+			var wndGrid = new PropertyGrid { Name = "wndGrid", Dock = DockStyle.Fill, ToolbarVisible = false, HelpVisible = false };
+			editor = new ListEditor<IRequirement>(wndListItems, wndGrid, Describe);
 			Controls.AddRange(new Control[] { wndGrid, wndListItems, top });
 		}
 
@@ -48,42 +47,19 @@ namespace GarneTix.ExchangeAutoresponder.Admin
 		/// </summary>
 		public void Show(Requirements requirements)
 		{
-			items = requirements.Items.Select(Clone).ToList();
+			editor.Show(requirements.Items);
 			wndComboMatch.SelectedIndex = requirements.MatchType == RequirementsMatchType.ALL ? 0 : 1;
-			RefreshList();
 		}
 
 		public void Apply(Requirements requirements)
 		{
-			requirements.Items = items.ToList();
+			requirements.Items = editor.Items.ToList();
 			requirements.MatchType = wndComboMatch.SelectedIndex == 0 ? RequirementsMatchType.ALL : RequirementsMatchType.ANY;
 		}
 
 		public void AddItem(IRequirement item)
 		{
-			items.Add(item);
-			RefreshList();
-			wndListItems.SelectedIndex = items.Count - 1;
-		}
-
-		private void RemoveSelected()
-		{
-			int index = wndListItems.SelectedIndex;
-			if (index < 0)
-				return;
-			items.RemoveAt(index);
-			RefreshList();
-			wndListItems.SelectedIndex = Math.Min(index, items.Count - 1);
-		}
-
-		private void RefreshList()
-		{
-			int index = wndListItems.SelectedIndex;
-			wndListItems.Items.Clear();
-			foreach (var item in items)
-				wndListItems.Items.Add(Describe(item));
-			if (index < items.Count)
-				wndListItems.SelectedIndex = index;
+			editor.Add(item);
 		}
 
 		public static string Describe(IRequirement item)
@@ -97,18 +73,8 @@ namespace GarneTix.ExchangeAutoresponder.Admin
 			return Kinds.Keys.First(k => Kinds[k]().GetType() == item.GetType());
 		}
 
-		/// <summary>
-		/// A copy with the same field values; every field is a value or a string.
-		/// </summary>
-		public static T Clone<T>(T item)
-		{
-			return (T)typeof(object).GetMethod("MemberwiseClone", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(item, null);
-		}
-
-		private List<IRequirement> items = new List<IRequirement>();
+		private ListEditor<IRequirement> editor;
 		private ComboBox wndComboMatch;
 		private ComboBox wndComboKind;
-		private ListBox wndListItems;
-		private PropertyGrid wndGrid;
 	}
 }

@@ -13,8 +13,6 @@ namespace GarneTix.ExchangeAutoresponder.Admin
 	public class TransportAgentInfo
 	{
 		public string Name { get; set; }
-		public string BaseType { get; set; }
-		public string ClassFactory { get; set; }
 		public string AssemblyPath { get; set; }
 		public bool Enabled { get; set; }
 	}
@@ -59,8 +57,6 @@ namespace GarneTix.ExchangeAutoresponder.Admin
 					list.Add(new TransportAgentInfo
 					{
 						Name = elem.GetAttribute("name"),
-						BaseType = elem.GetAttribute("baseType"),
-						ClassFactory = elem.GetAttribute("classFactory"),
 						AssemblyPath = elem.GetAttribute("assemblyPath"),
 						Enabled = string.Equals(elem.GetAttribute("enabled"), "true", StringComparison.OrdinalIgnoreCase),
 					});

@@ -7,7 +7,7 @@ using System.Windows.Forms;
 
 namespace FastColoredTextBoxNS
 {
-    public enum Language { Custom, CSharp, VB, HTML, XML, SQL, PHP, JS, Lua }
+    public enum Language { Custom, HTML }
 
     [Serializable]
     public class ServiceColors

@@ -36,11 +36,6 @@ namespace Microsoft.Exchange.Data.Transport.Email
             this.list = list;
         }
 
-        public int Count
-        {
-            get { return list.Mailboxes.Count(); }
-        }
-
         public void Add(EmailRecipient recipient)
         {
             list.Add(new MailboxAddress(recipient.DisplayName, recipient.SmtpAddress));
