@@ -57,11 +57,6 @@ namespace GarneTix.ExchangeAutoresponder.Admin
 			requirements.MatchType = wndComboMatch.SelectedIndex == 0 ? RequirementsMatchType.ALL : RequirementsMatchType.ANY;
 		}
 
-		public void AddItem(IRequirement item)
-		{
-			editor.Add(item);
-		}
-
 		public static string Describe(IRequirement item)
 		{
 			var sender = item as SenderRequirement;

@@ -34,6 +34,18 @@ namespace GarneTix.Tests
         private static ListView Rules(DlgMain dlg) { return TestData.Find<ListView>(dlg, "wndListviewRules"); }
         private static Button Button(Control dlg, string name) { return TestData.Find<Button>(dlg, name); }
 
+        /// <summary>
+        /// Adds a requirement as the wizard's user does: its tab, the kind, Add; returns the grid's item.
+        /// </summary>
+        private static IRequirement AddRequirement(DlgWizard wizard, string list, string kind)
+        {
+            var requirements = TestData.Find<PanelRequirements>(wizard, list);
+            TestData.Find<TabControl>(wizard, "wndTabs").SelectedTab = (TabPage)requirements.Parent;
+            TestData.Find<ComboBox>(requirements, "wndComboKind").SelectedItem = kind;
+            Button(requirements, "wndButtonAdd").PerformClick();
+            return (IRequirement)TestData.Find<PropertyGrid>(requirements, "wndGrid").SelectedObject;
+        }
+
         private static string[] SavedRuleNames()
         {
             return new Reader(TestData.Dir).Settings.Rules.Items.Select(r => r.Name + (r.Active ? "" : " (off)")).ToArray();
@@ -80,7 +92,7 @@ namespace GarneTix.Tests
             }))
             using (TestData.When<DlgWizard>(wizard =>
             {
-                TestData.Find<PanelRequirements>(wizard, "wndConditions").AddItem(new RecipientRequirement { Address = "support@corp.example" });
+                ((RecipientRequirement)AddRequirement(wizard, "wndConditions", "Recipient")).Address = "support@corp.example";
                 Button(wizard, "wndButtonOK").PerformClick();
             }))
             {
@@ -111,7 +123,7 @@ namespace GarneTix.Tests
                 using (TestData.When<DlgWizard>(wizard =>
                 {
                     TestData.Find<TextBox>(wizard, "wndTextName").Text = "ignored";
-                    TestData.Find<PanelRequirements>(wizard, "wndConditions").AddItem(new HasAttachmentRequirement());
+                    AddRequirement(wizard, "wndConditions", "Has attachment");
                     wizard.DialogResult = DialogResult.Cancel;
                 }))
                     list.ContextMenuStrip.Items["wndMenuEdit"].PerformClick();
@@ -195,7 +207,7 @@ namespace GarneTix.Tests
                 items.SelectedIndex = 0;
                 Button(conditions, "wndButtonRemove").PerformClick();
                 TestData.Find<ComboBox>(conditions, "wndComboMatch").SelectedIndex = 1;
-                TestData.Find<PanelRequirements>(wizard, "wndExceptions").AddItem(new SubjectRequirement("Spam*", ValueMatchType.WILDCARDS));
+                ((SubjectRequirement)AddRequirement(wizard, "wndExceptions", "Subject")).Subject = "Spam*";
 
                 tabs.SelectedIndex = 3;
                 ((ComboBox)find("wndComboSender")).SelectedIndex = 1;
