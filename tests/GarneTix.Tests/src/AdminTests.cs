@@ -191,14 +191,9 @@ namespace GarneTix.Tests
                 ((CheckBox)find("wndCheckActive")).Checked = false;
 
                 var tabs = TestData.Find<TabControl>(wizard, "wndTabs");
-                tabs.SelectedIndex = 1;
-                var conditions = TestData.Find<PanelRequirements>(wizard, "wndConditions");
-                var kinds = TestData.Find<ComboBox>(conditions, "wndComboKind");
                 foreach (var kind in PanelRequirements.Kinds.Keys)
-                {
-                    kinds.SelectedItem = kind;
-                    Button(conditions, "wndButtonAdd").PerformClick();
-                }
+                    AddRequirement(wizard, "wndConditions", kind);
+                var conditions = TestData.Find<PanelRequirements>(wizard, "wndConditions");
                 var items = TestData.Find<ListBox>(conditions, "wndListItems");
                 items.SelectedIndex = 2;
                 var recipient = (RecipientRequirement)TestData.Find<PropertyGrid>(conditions, "wndGrid").SelectedObject;
