@@ -33,8 +33,8 @@ namespace GarneTix.ExchangeAutoresponder.Library
             //if recipient twice (CC and BCC), always see it as CC
             PreprocessEmailMessage();
 
-            string[] globExclusions = settings.Exclusions.Trim().Split(new char[] { ';' });
-            int length = globExclusions.Length - 1;
+            string[] globExclusions = settings.Exclusions.Trim().Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
+            int length = globExclusions.Length;
             if (length <= 0)
             {
                 log.Info("no global exclusions to check");
@@ -105,6 +105,9 @@ namespace GarneTix.ExchangeAutoresponder.Library
                 }
                 #endregion
                 log.Info("checking conditions ({0})", rule.Conditions.Items.Count);
+
+                // Only this rule's conditions name the matched recipients.
+                MatchedRecipients.Clear();
                 
                 int conditionsMatch = 0;
                 foreach(IRequirement ir in rule.Conditions.Items)
@@ -221,6 +224,11 @@ namespace GarneTix.ExchangeAutoresponder.Library
 
                     dates = string.Format("from '{0}' to '{1}'", dateFrom.ToString("yyyy/MM/dd HH:mm"), dateTo.ToString("yyyy/MM/dd HH:mm"));
                 }
+                else
+                {
+                    /// all day: the range holds the whole of its last day
+                    dateTo = dateTo.Date.AddDays(1).AddTicks(-1);
+                }
 
                 
                 /// check now
@@ -324,10 +332,10 @@ namespace GarneTix.ExchangeAutoresponder.Library
 
                     if (MatchWithValueType(ri.EmailRecipient.SmtpAddress, rr.Address, rr.ValueMatchType))
                     {
-                        //add to match count, ignoring cc | bcc duplicate recipient
+                        //add to match count; the matched list takes each address once
+                        match++;
                         if (!MatchedRecipients.Contains(ri.EmailRecipient.SmtpAddress))
                         {
-                            match++;
                             MatchedRecipients.Add(ri.EmailRecipient.SmtpAddress);
                         }
                     }

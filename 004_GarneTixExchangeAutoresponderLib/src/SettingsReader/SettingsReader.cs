@@ -58,7 +58,8 @@ namespace GarneTix.ExchangeAutoresponder.Library.SettingsReader
 
         private void ProceedInternal(string filepath)
         {
-            settings = new Settings();
+            // Read into new settings, which replace the loaded ones only once the whole file is read.
+            var settings = new Settings();
 
             var doc = new XmlDocument();
             // With no resolver, external entities and DTDs referenced by the file are not fetched.
@@ -95,6 +96,7 @@ namespace GarneTix.ExchangeAutoresponder.Library.SettingsReader
             {
                 reader.Proceed(doc, settings);
             }
+            this.settings = settings;
         }
     }
 }

@@ -17,7 +17,7 @@ namespace GarneTix.ExchangeAutoresponder.Library.SettingsReader
         public void Proceed(XmlDocument doc, Settings settings)
         {
 
-            XmlNode rootNode = doc.ChildNodes[0];
+            XmlNode rootNode = doc.DocumentElement;
 
             foreach (XmlNode child in rootNode.ChildNodes)
             {
@@ -25,7 +25,7 @@ namespace GarneTix.ExchangeAutoresponder.Library.SettingsReader
                     continue;
                 }
                 
-                    foreach (XmlNode rule in child.ChildNodes)
+                    foreach (XmlNode rule in child.ChildNodes.OfType<XmlElement>())
                     {
                         Rule cRule = new Rule();
                         cRule.Name = rule.Attributes["name"].InnerText;

@@ -22,9 +22,8 @@ namespace GarneTix.ExchangeAutoresponder.Library.SettingsReader
         public void Proceed(XmlDocument doc, Settings settings)
         {
 
-            // The first child node is taken as the root, so an XML declaration or comment placed
-            // before the root element would become the node that gets walked instead.
-            XmlNode rootNode = doc.ChildNodes[0];
+            // The root element is walked, past any XML declaration or comment placed before it.
+            XmlNode rootNode = doc.DocumentElement;
 
             foreach (XmlNode child in rootNode.ChildNodes)
             {
@@ -44,7 +43,7 @@ namespace GarneTix.ExchangeAutoresponder.Library.SettingsReader
                 }
                 else if (child.Name == "rules")
                 {
-                    foreach (XmlNode rule in child.ChildNodes)
+                    foreach (XmlNode rule in child.ChildNodes.OfType<XmlElement>())
                     {
                         Rule cRule = new Rule();
                         cRule.Name = rule.Attributes["name"].InnerText;

@@ -31,12 +31,12 @@ namespace GarneTix.ExchangeAutoresponder.Library.SettingsReader
         public string DirectoryPath { get; private set; }
 
         /// <summary>
-        /// Takes the first child of the document as the root element, so an XML declaration or
-        /// comment placed before it ends up as appNode. Unknown top-level elements are ignored.
+        /// Takes the root element of the document as appNode, past any XML declaration or comment
+        /// placed before it. Unknown top-level elements are ignored.
         /// </summary>
         public void Proceed(XmlDocument doc, Settings settings)
         {
-            var appNode = doc.ChildNodes[0];
+            var appNode = doc.DocumentElement;
             foreach (XmlNode child in appNode.ChildNodes)
             {
                 // Options are optional; elements not listed below are skipped and leave their
@@ -72,9 +72,9 @@ namespace GarneTix.ExchangeAutoresponder.Library.SettingsReader
                 }
                 if (child.Name == "rules")
                 {
-                    // Every child of rules is taken as a rule, including whitespace or comment
-                    // nodes if the document keeps them; those have no attributes and throw here.
-                    foreach (var elem in child.ChildNodes)
+                    // Every element under rules is taken as a rule; comments and other nodes are
+                    // passed over.
+                    foreach (var elem in child.ChildNodes.OfType<XmlElement>())
                     {
                         var node = (XmlNode)elem;
                         var rule = new Rule();

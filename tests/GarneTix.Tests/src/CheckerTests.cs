@@ -68,6 +68,8 @@ namespace GarneTix.Tests
             Assert.Null(Checker().CheckSettings(settings));
             settings.Exclusions = "bob@x.example;";
             Assert.NotNull(Checker().CheckSettings(settings));
+            settings.Exclusions = "*@example.org";
+            Assert.Null(Checker().CheckSettings(settings));
         }
 
         [Fact]
@@ -87,6 +89,17 @@ namespace GarneTix.Tests
             checker = Checker("From: a@example.org\nTo: bob@corp.example\nCc: BOB@corp.example\nSubject: x");
             Assert.NotNull(Check(checker, TestData.Rule(new RecipientRequirement { Address = "bob@corp.example", SearchInType = RecipientSearchInType.To, AllOrAnyMatchType = AllOrAnyType.ALL })));
             Assert.Equal(1, checker.MatchedRecipientCount);
+
+            // Recipients that an exception, an earlier rule or condition matched still count for
+            // this rule's conditions, and only these name the matched recipients.
+            checker = Checker();
+            var earlier = TestData.Rule(new RecipientRequirement { Address = "carol@corp.example" }, new HasAttachmentRequirement());
+            var rule = TestData.Rule(new RecipientRequirement { Address = "bob@corp.example" }, new RecipientRequirement { Address = "*@corp.example", SearchInType = RecipientSearchInType.To, AllOrAnyMatchType = AllOrAnyType.ALL });
+            rule.Exceptions.Items.AddRange(new IRequirement[] { new RecipientRequirement { Address = "bob@corp.example" }, new HasAttachmentRequirement() });
+            rule.Exceptions.MatchType = RequirementsMatchType.ALL;
+            Assert.Same(rule, Check(checker, earlier, rule));
+            Assert.Equal(2, checker.MatchedRecipientCount);
+            Assert.Equal("bob@corp.example", checker.GetFirstMatchedRecipientEmail);
         }
 
         private static Rule Scheduled(TimeScheduleType type, params TimeScheduleCustomItem[] items)
@@ -104,7 +117,8 @@ namespace GarneTix.Tests
             rule.Time.DateRangeFrom = new DateTime(2026, 12, 14);
             rule.Time.DateRangeTo = new DateTime(2026, 12, 20);
             Assert.NotNull(Check(Checker(), rule));
-            Assert.Null(Check(Checker(now: new DateTime(2026, 12, 20, 10, 0, 0)), rule));
+            Assert.NotNull(Check(Checker(now: new DateTime(2026, 12, 20, 23, 0, 0)), rule));
+            Assert.Null(Check(Checker(now: new DateTime(2026, 12, 21, 0, 0, 0)), rule));
             rule.Time.AllDayEnabled = false;
             rule.Time.TimeRangeFrom = new DateTime(1, 1, 1, 11, 0, 0);
             rule.Time.TimeRangeTo = new DateTime(1, 1, 1, 12, 0, 0);

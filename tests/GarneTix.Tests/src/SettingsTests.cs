@@ -68,6 +68,12 @@ namespace GarneTix.Tests
             Assert.Equal(TimeScheduleType.Custom, r.Time.Type);
             Assert.Equal(new object[] { "week", TimeScheduleCustomType.Weekly, WeekDays.Monday | WeekDays.Friday, true, new DateTime(2026, 3, 4), "08:30" },
                 new object[] { item.Name, item.Type, item.WeeklyPattern, item.DateRangeEnabled, item.DateRangeTo, item.TimeRangeFrom.ToString("HH:mm") });
+
+            // A hand-edited file: an XML declaration and comments before the root and among the rules.
+            var file = Path.Combine(TestData.Dir, "Settings.xml");
+            File.WriteAllText(file, "<?xml version=\"1.0\" encoding=\"utf-8\"?>\n<!-- edited -->\n" + File.ReadAllText(file).Replace("<rules>", "<rules><!-- note -->"));
+            read = new Reader(TestData.Dir).Settings;
+            Assert.Equal(new object[] { "spam@x.example;", "Holiday" }, new object[] { read.Exclusions, read.Rules.Items.Single().Name });
         }
 
         [Fact]
@@ -91,7 +97,8 @@ namespace GarneTix.Tests
         [Fact]
         public void Version10FileIsReadIntoRules()
         {
-            var settings = ReadFile(@"<mshex-autoresponder><rules>
+            var settings = ReadFile(@"<?xml version='1.0' encoding='utf-8'?>
+<mshex-autoresponder><rules><!-- hand note -->
 <rule name='Old' active='yes'>
  <conditions type='any'><sender email='*@a.example' type='Wildcards'/><subject value='Hi' type='exact'/><recipient email='b@c.example' type='regex' search='to' match='all'/></conditions>
  <exceptions type='all'><subject value='x' type='wildcards'/></exceptions>
@@ -116,7 +123,8 @@ namespace GarneTix.Tests
         [Fact]
         public void Version143FileIsReadIntoRules()
         {
-            var settings = ReadFile(@"<mshex-autoresponder v='1.4.3'><options><skip-trigger-autoreply enable='no'/></options><rules>
+            var settings = ReadFile(@"<?xml version='1.0' encoding='utf-8'?>
+<mshex-autoresponder v='1.4.3'><options><skip-trigger-autoreply enable='no'/></options><rules><!-- hand note -->
 <rule name='Mid' active='yes'>
  <conditions type='all'><all-messages/></conditions>
  <autoreply subject='Re' use-reply-to='yes'>Body<headers><header name='Reply-To' value='help@corp.example'/></headers></autoreply>
