@@ -95,9 +95,9 @@ namespace GarneTix.ExchangeAutoresponder.Agent
                 // The setting is a semicolon-separated list of Name:Value pairs. Empty entries,
                 // and entries that do not split into exactly two parts on ':', are ignored, so a
                 // value containing ':' never matches.
-                string[] exclusions = settings.ExclusionsHeaders.Trim().Split(new char[] { ';' });
+                string[] exclusions = settings.ExclusionsHeaders.Trim().Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
 
-                int len = exclusions.Length - 1;
+                int len = exclusions.Length;
 
                 if (len > 0)
                 {

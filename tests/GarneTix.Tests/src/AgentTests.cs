@@ -87,8 +87,10 @@ namespace GarneTix.Tests
             Assert.Empty(Replies(Item("From: alice\nTo: bob@corp.example\nSubject: x")));
 
             settings.SkipTriggerAutoreply = false;
+            settings.ExclusionsHeaders = "X-Spam:yes";
             new SettingsWriter(DEFS.APP_VERSION, settings).Proceed();
             Assert.Single(Replies(Item(Mail + "\nX-ZENVIVO-Autoreply-Trigger: yes")));
+            Assert.Empty(Replies(Item(Mail + "\nX-Spam: yes")));
         }
 
         [Fact]
