@@ -61,7 +61,7 @@ namespace GarneTix.TemplateEditor
     {
       private get
       {
-        string urlPrefix = (wndRadioWebAddress.Checked) ? "http://" : "mailto:";
+        string urlPrefix = (wndRadioWebAddress.Checked) ? (wndTextboxUrlLink.Text.Trim().StartsWith("https://") ? "https://" : "http://") : "mailto:";
 
         string address = wndTextboxUrlLink.Text.Trim()
           .Replace("http://", "")
@@ -110,9 +110,9 @@ namespace GarneTix.TemplateEditor
         .Replace("mailto:", "")
         .Replace("https://", "");
       string displayText = wndTextboxUrlText.Text;
-      string urlPrefix = (wndRadioWebAddress.Checked) ? "http://" : "mailto:";
+      string urlPrefix = (wndRadioWebAddress.Checked) ? (wndTextboxUrlLink.Text.Trim().StartsWith("https://") ? "https://" : "http://") : "mailto:";
 
-      // correct format should be, http://microsoft.com/
+      // correct format should be, http://microsoft.com/ or https://microsoft.com/
       // correct format should be, mailto:someone@site.com
 
       wndTextBoxSource.Text = String.Format("<A href=\"{2}{0}\">{1}</A>",
@@ -166,6 +166,7 @@ namespace GarneTix.TemplateEditor
 
         wndTextboxUrlLink.Text = address;
         wndTextboxUrlText.Text = description;
+        DlgWebAddress = !address.StartsWith("mailto:");
 
         internalTextChange = false;
       }

@@ -170,8 +170,12 @@ namespace GarneTix.TemplateEditor
 				MenuItem iOpClear = new MenuItem("Clear &both templates...");
 				iOpClear.Click += new EventHandler(OnClearBoth_Click);
 
-				// create context menu - add menu items
-				ContextMenu menu = new ContextMenu();
+				// create context menu - add menu items; the one shown before is released, and the
+				// form releases the last one
+				if (this.menuOptions != null)
+					this.menuOptions.Dispose();
+				ContextMenu menu = this.menuOptions = new ContextMenu();
+				this.components.Add(menu);
 				menu.MenuItems.Add(iOpHtml);
 				menu.MenuItems.Add(iOpText);
 				menu.MenuItems.Add("-");
@@ -582,6 +586,7 @@ namespace GarneTix.TemplateEditor
 		// application
 		private IContext context;
 		private Logger log = LogManager.GetCurrentClassLogger();
+		private ContextMenu menuOptions;
 	
 		#endregion
 		// private variables

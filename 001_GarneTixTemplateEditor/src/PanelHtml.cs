@@ -31,12 +31,13 @@ namespace GarneTix.TemplateEditor
 			try
 			{
 				// already visible
-				if (this.wndPanelDesigner.Visible)
+				if (this.designerSelected)
 					return;
 
 				// show designer HTML pane
 				this.wndPanelDesigner.Visible = true;
 				this.wndPanelSource.Visible = false;
+				this.designerSelected = true;
 
 				// check button - set colors
 				this.wndButtonDesigner.BackColor = Color.FromArgb(0x00, 0x72, 0xbc);
@@ -63,12 +64,13 @@ namespace GarneTix.TemplateEditor
 			try
 			{
 				// already visible
-				if (this.wndPanelSource.Visible)
+				if (!this.designerSelected)
 					return;
 
 				// show source text pane
 				this.wndPanelDesigner.Visible = false;
 				this.wndPanelSource.Visible = true;
+				this.designerSelected = false;
 
 				// uncheck button - reset colors
 				this.wndButtonDesigner.BackColor = Color.FromArgb(0xF0, 0xF0, 0xF0);
@@ -104,7 +106,7 @@ namespace GarneTix.TemplateEditor
 			get
 			{
 				// if source visible, switch to designer
-				if (!this.wndPanelDesigner.Visible && this.wndPanelSource.Visible)
+				if (!this.designerSelected)
 					this.OnButtonDesigner_Click(null, EventArgs.Empty);
 
 				// return designer content
@@ -115,7 +117,7 @@ namespace GarneTix.TemplateEditor
 			set
 			{
 				// if designer not visible, switch to it
-				if (!this.wndPanelDesigner.Visible)
+				if (!this.designerSelected)
 					this.OnButtonDesigner_Click(null, EventArgs.Empty);
 
 				// set designer content
@@ -278,6 +280,10 @@ namespace GarneTix.TemplateEditor
 
 		// logger
 		private Logger log = LogManager.GetCurrentClassLogger();
+
+		// designer pane selected; unlike Visible, it holds while the panel's parent is hidden.
+		// False until the constructor selects the designer, so that call sets the button colors.
+		private bool designerSelected;
 	
 		#endregion
 		// private variables

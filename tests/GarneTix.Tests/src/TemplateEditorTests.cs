@@ -62,6 +62,12 @@ namespace GarneTix.Tests
                 Assert.False(source.Visible);
                 dlg.Press(Keys.Alt | Keys.D1);
                 Assert.True(TestData.Find<PanelHtml>(dlg, "wndPanelHtml").Visible);
+
+                // Source edits are read once the dialog has closed, as its callers read them.
+                dlg.Press(Keys.Alt | Keys.S);
+                source.DlgContent = "<p>Closed</p>";
+                dlg.Hide();
+                Assert.Equal("<p>Closed</p>", dlg.DlgHtmlContent);
             }
         }
 
@@ -117,7 +123,7 @@ namespace GarneTix.Tests
                 Assert.False(ok.Enabled);
                 dlg.DlgHyperLinkUrl = "https://example.org/a";
                 Assert.True(ok.Enabled);
-                Assert.Equal("<A href=\"http://example.org/a\">Home</A>", dlg.DlgHyperLinkSource);
+                Assert.Equal("<A href=\"https://example.org/a\">Home</A>", dlg.DlgHyperLinkSource);
                 Assert.Equal(dlg.DlgHyperLinkSource, TestData.Find<PanelHtmlDesigner>(dlg, "wndHtmlDesigner").DlgContent);
 
                 dlg.DlgWebAddress = false;
