@@ -76,6 +76,7 @@ namespace GarneTix.ExchangeAutoresponder.Admin
 
         private void OnButtonImportRules_Click(object sender, EventArgs e)
         {
+            string tempdir = null;
             try
             {
                 string filename = null;
@@ -93,7 +94,7 @@ namespace GarneTix.ExchangeAutoresponder.Admin
 
                 // A new random folder name keeps one import's files from mixing with another's.
                 // Any existing folder with that name is cleared first.
-                var tempdir = Path.Combine(Path.GetTempPath(), MiscUtility.ReplaceInvalidCharacters(ShortGuid.NewGuid().ToString()));
+                tempdir = Path.Combine(Path.GetTempPath(), MiscUtility.ReplaceInvalidCharacters(ShortGuid.NewGuid().ToString()));
                 if (Directory.Exists(tempdir))
                 {
 	                Directory.Delete(tempdir, true);
@@ -104,6 +105,11 @@ namespace GarneTix.ExchangeAutoresponder.Admin
                 {
 	                foreach (ZipEntry entry in zip)
 	                {
+		                // An entry whose name leads out of the temp folder, e.g. through "..", stops
+		                // the import, so nothing is written outside it.
+		                if (!Path.GetFullPath(Path.Combine(tempdir, entry.FileName)).StartsWith(Path.GetFullPath(tempdir) + Path.DirectorySeparatorChar, StringComparison.Ordinal))
+			                throw new IOException(string.Format("The rules file holds an entry outside its folder: {0}", entry.FileName));
+
 		                // OverwriteSilently makes repeated entry names replace the earlier file
 		                // instead of raising an error.
 		                entry.Extract(tempdir, ExtractExistingFileAction.OverwriteSilently);
@@ -155,6 +161,12 @@ namespace GarneTix.ExchangeAutoresponder.Admin
             }
             catch (Exception ex)
             {
+                // A failed import removes its temp folder as well.
+                if (tempdir != null && Directory.Exists(tempdir))
+                {
+                    Directory.Delete(tempdir, true);
+                }
+
                 if (Context != null)
                 {
                     IEnvContext envContext = (IEnvContext)Context.Get(typeof(IEnvContext));

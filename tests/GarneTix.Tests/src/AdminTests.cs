@@ -327,6 +327,19 @@ namespace GarneTix.Tests
                 options(true, "wndButtonImportRules");
                 Assert.Equal(new[] { "Kept" }, SavedRuleNames());
                 Assert.Equal("a@x.example;", new Reader(TestData.Dir).Settings.Exclusions);
+
+                // An entry whose name leads out of the import's folder stops the import unwritten.
+                var outside = Path.Combine(Path.GetTempPath(), "outside.html");
+                File.Delete(outside);
+                using (var zip = Ionic.Zip.ZipFile.Read(dat))
+                {
+                    zip.AddEntry("../outside.html", "<p>x</p>");
+                    zip.Save();
+                }
+                options(false, "wndButtonImportRules");
+                Assert.False(File.Exists(outside));
+                Assert.Equal(new[] { "Kept" }, SavedRuleNames());
+                Assert.Equal("The rules file holds an entry outside its folder: ../outside.html", env.Messages.Last());
             }
         }
 
