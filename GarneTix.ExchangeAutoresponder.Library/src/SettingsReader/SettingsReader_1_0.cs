@@ -31,34 +31,34 @@ namespace GarneTix.ExchangeAutoresponder.Library.SettingsReader
                         cRule.Name = rule.Attributes["name"].InnerText;
                         // The same case-sensitive "yes" test is used as in the 1.4.3 reader.
                         cRule.Active = rule.Attributes["active"].InnerText == "yes";
-                        foreach (XmlNode grandRule in rule.ChildNodes)
+                        foreach (XmlNode partNode in rule.ChildNodes)
                         {
-                            if (grandRule.Name == "conditions")
+                            if (partNode.Name == "conditions")
                             {
-                                cRule.Conditions.Items = this.ParseRequirement(grandRule);
-                                cRule.Conditions.MatchType = grandRule.Attributes["type"].InnerText == "any" ? RequirementsMatchType.ANY : RequirementsMatchType.ALL;
+                                cRule.Conditions.Items = this.ParseRequirement(partNode);
+                                cRule.Conditions.MatchType = partNode.Attributes["type"].InnerText == "any" ? RequirementsMatchType.ANY : RequirementsMatchType.ALL;
                             }
-                            else if (grandRule.Name == "exceptions")
+                            else if (partNode.Name == "exceptions")
                             {
-                                cRule.Exceptions.Items = this.ParseRequirement(grandRule);
-                                cRule.Exceptions.MatchType = grandRule.Attributes["type"].InnerText == "all" ? RequirementsMatchType.ALL : RequirementsMatchType.ANY;
+                                cRule.Exceptions.Items = this.ParseRequirement(partNode);
+                                cRule.Exceptions.MatchType = partNode.Attributes["type"].InnerText == "all" ? RequirementsMatchType.ALL : RequirementsMatchType.ANY;
                             }
-                            else if (grandRule.Name == "autoreply")
+                            else if (partNode.Name == "autoreply")
                             {
                                 // Format 1.0 stores only a literal "from" address, so the sender
                                 // is always marked as custom.
                                 cRule.AutoreplyDesc.Sender.Type = SenderType.CUSTOM;
-                                cRule.AutoreplyDesc.Sender.Address = grandRule.Attributes["from"].InnerText;
-                                cRule.AutoreplyDesc.Content.Subject = grandRule.Attributes["subject"].InnerText;
-                                cRule.Template.Content = grandRule.InnerText;
+                                cRule.AutoreplyDesc.Sender.Address = partNode.Attributes["from"].InnerText;
+                                cRule.AutoreplyDesc.Content.Subject = partNode.Attributes["subject"].InnerText;
+                                cRule.Template.Content = partNode.InnerText;
                                 cRule.Template.Id = cRule.Id;
                             }
-                            else if (grandRule.Name == "protection")
+                            else if (partNode.Name == "protection")
                             {
-                                string isActive = grandRule.Attributes["active"].InnerText;
-                                string max = grandRule.Attributes["max"].InnerText;
-                                string interval = grandRule.Attributes["interval"].InnerText;
-                                string per = grandRule.Attributes["per"].InnerText;
+                                string isActive = partNode.Attributes["active"].InnerText;
+                                string max = partNode.Attributes["max"].InnerText;
+                                string interval = partNode.Attributes["interval"].InnerText;
+                                string per = partNode.Attributes["per"].InnerText;
                                 bool active = isActive.Equals("yes", StringComparison.InvariantCultureIgnoreCase);
                                 // A non-numeric or out-of-range value here throws and stops
                                 // reading the file.
@@ -70,19 +70,19 @@ namespace GarneTix.ExchangeAutoresponder.Library.SettingsReader
                                 cRule.Protection.Interval = iinterval;
                                 cRule.Protection.Per = iper;
                             }
-                            else if (grandRule.Name == "time")
+                            else if (partNode.Name == "time")
                             {
 
                                 // Format 1.0 keeps separate on/off flags for the date range, the
                                 // time range and the weekday pattern.
-                                string enable = grandRule.Attributes["day-enabled"].InnerText;
-                                string dateFrom = grandRule.Attributes["day-from"].InnerText;
-                                string dateTo = grandRule.Attributes["day-to"].InnerText;
-                                string timeEnable = grandRule.Attributes["time-enabled"].InnerText;
-                                string timeFrom = grandRule.Attributes["time-from"].InnerText;
-                                string timeTo = grandRule.Attributes["time-to"].InnerText;
-                                string pattern = grandRule.Attributes["pattern"].InnerText;
-                                string enablePattern = grandRule.Attributes["enable-pattern"].InnerText;
+                                string enable = partNode.Attributes["day-enabled"].InnerText;
+                                string dateFrom = partNode.Attributes["day-from"].InnerText;
+                                string dateTo = partNode.Attributes["day-to"].InnerText;
+                                string timeEnable = partNode.Attributes["time-enabled"].InnerText;
+                                string timeFrom = partNode.Attributes["time-from"].InnerText;
+                                string timeTo = partNode.Attributes["time-to"].InnerText;
+                                string pattern = partNode.Attributes["pattern"].InnerText;
+                                string enablePattern = partNode.Attributes["enable-pattern"].InnerText;
 
                                 bool isEnableDateRange = enable.Equals("yes", StringComparison.InvariantCultureIgnoreCase);
                                 DateTime dtFrom = DateTimeUtils.Parse(dateFrom, "yyyy-MM-dd");
@@ -94,38 +94,38 @@ namespace GarneTix.ExchangeAutoresponder.Library.SettingsReader
 
                                 bool isEnablePattern = enablePattern.Equals("yes", StringComparison.InvariantCultureIgnoreCase);
 
-                                WeekDays ppttrn = WeekDays.None;
+                                WeekDays weekDays = WeekDays.None;
                                 // This is a substring search that is case sensitive and uses the
                                 // current culture, so "monday,friday" gives Monday|Friday, while
                                 // "Monday" matches nothing. A separator is not required between
                                 // day names.
                                 if (pattern.IndexOf("monday") != -1)
                                 {
-                                    ppttrn |= WeekDays.Monday;
+                                    weekDays |= WeekDays.Monday;
                                 }
                                 if (pattern.IndexOf("tuesday") != -1)
                                 {
-                                    ppttrn |= WeekDays.Tuesday;
+                                    weekDays |= WeekDays.Tuesday;
                                 }
                                 if (pattern.IndexOf("wednesday") != -1)
                                 {
-                                    ppttrn |= WeekDays.Wednesday;
+                                    weekDays |= WeekDays.Wednesday;
                                 }
                                 if (pattern.IndexOf("thursday") != -1)
                                 {
-                                    ppttrn |= WeekDays.Thursday;
+                                    weekDays |= WeekDays.Thursday;
                                 }
                                 if (pattern.IndexOf("friday") != -1)
                                 {
-                                    ppttrn |= WeekDays.Friday;
+                                    weekDays |= WeekDays.Friday;
                                 }
                                 if (pattern.IndexOf("saturday") != -1)
                                 {
-                                    ppttrn |= WeekDays.Saturday;
+                                    weekDays |= WeekDays.Saturday;
                                 }
                                 if (pattern.IndexOf("sunday") != -1)
                                 {
-                                    ppttrn |= WeekDays.Sunday;
+                                    weekDays |= WeekDays.Sunday;
                                 }
 
                                 cRule.Time.DateRangeFrom = dtFrom;
@@ -150,7 +150,7 @@ namespace GarneTix.ExchangeAutoresponder.Library.SettingsReader
                                 // With the pattern enabled the item is weekly. Without it the item
                                 // is date based, but it still carries the parsed weekday set.
                                 tc.Type = isEnablePattern ? TimeScheduleCustomType.Weekly : TimeScheduleCustomType.Continuous;
-                                tc.WeeklyPattern = ppttrn;
+                                tc.WeeklyPattern = weekDays;
 
                                 cRule.Time.CustomItems.Add(tc);
                             }

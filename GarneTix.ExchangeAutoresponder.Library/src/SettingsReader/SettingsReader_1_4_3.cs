@@ -50,33 +50,33 @@ namespace GarneTix.ExchangeAutoresponder.Library.SettingsReader
                         // The match is case sensitive here, unlike the case-insensitive "yes"
                         // checks further down, so "Yes" leaves the rule inactive.
                         cRule.Active = rule.Attributes["active"].InnerText == "yes";
-                        foreach (XmlNode grandRule in rule.ChildNodes)
+                        foreach (XmlNode partNode in rule.ChildNodes)
                         {
-                            if (grandRule.Name == "conditions")
+                            if (partNode.Name == "conditions")
                             {
-                                cRule.Conditions.Items = this.ParseRequirement(grandRule);
+                                cRule.Conditions.Items = this.ParseRequirement(partNode);
                                 // Conditions default to All unless the type is exactly "any".
                                 // Exceptions below default the other way, to Any unless the type
                                 // is exactly "all".
-                                cRule.Conditions.MatchType = grandRule.Attributes["type"].InnerText == "any" ? RequirementsMatchType.ANY : RequirementsMatchType.ALL;
+                                cRule.Conditions.MatchType = partNode.Attributes["type"].InnerText == "any" ? RequirementsMatchType.ANY : RequirementsMatchType.ALL;
                             }
-                            else if (grandRule.Name == "exceptions")
+                            else if (partNode.Name == "exceptions")
                             {
-                                cRule.Exceptions.Items = this.ParseRequirement(grandRule);
-                                cRule.Exceptions.MatchType = grandRule.Attributes["type"].InnerText == "all" ? RequirementsMatchType.ALL : RequirementsMatchType.ANY;
+                                cRule.Exceptions.Items = this.ParseRequirement(partNode);
+                                cRule.Exceptions.MatchType = partNode.Attributes["type"].InnerText == "all" ? RequirementsMatchType.ALL : RequirementsMatchType.ANY;
                             }
-                            else if (grandRule.Name == "autoreply")
+                            else if (partNode.Name == "autoreply")
                             {
                                 // The subject attribute is required and a missing one throws. The
                                 // body of the reply is the element's whole inner text, which also
                                 // takes in the text of any sender or headers children.
-                                cRule.AutoreplyDesc.Content.Subject = grandRule.Attributes["subject"].InnerText;
-                                cRule.Template.Content = grandRule.InnerText;
+                                cRule.AutoreplyDesc.Content.Subject = partNode.Attributes["subject"].InnerText;
+                                cRule.Template.Content = partNode.InnerText;
                                 // The template is tied to the rule by copying its Id. The Id comes
                                 // from the new Rule object, not from the file.
                                 cRule.Template.Id = cRule.Id;
 
-                                XmlAttribute rt = grandRule.Attributes["use-reply-to"];
+                                XmlAttribute rt = partNode.Attributes["use-reply-to"];
                                 if (rt != null)
                                 {
                                     string val = rt.InnerText;
@@ -87,7 +87,7 @@ namespace GarneTix.ExchangeAutoresponder.Library.SettingsReader
                                     cRule.AutoreplyDesc.Recipients.Type = yes ? RecipientsType.REPLY_TO_ADDRESS : RecipientsType.ORIGINAL_SENDER;
                                 }
 
-                                foreach (XmlNode innerRule in grandRule.ChildNodes)
+                                foreach (XmlNode innerRule in partNode.ChildNodes)
                                 {
                                     // This name check ignores case, while "headers" below must
                                     // match exactly.
@@ -125,12 +125,12 @@ namespace GarneTix.ExchangeAutoresponder.Library.SettingsReader
                                 }
 
                             }
-                            else if (grandRule.Name == "protection")
+                            else if (partNode.Name == "protection")
                             {
-                                string isActive = grandRule.Attributes["active"].InnerText;
-                                string max = grandRule.Attributes["max"].InnerText;
-                                string interval = grandRule.Attributes["interval"].InnerText;
-                                string per = grandRule.Attributes["per"].InnerText;
+                                string isActive = partNode.Attributes["active"].InnerText;
+                                string max = partNode.Attributes["max"].InnerText;
+                                string interval = partNode.Attributes["interval"].InnerText;
+                                string per = partNode.Attributes["per"].InnerText;
                                 bool active = isActive.Equals("yes", StringComparison.InvariantCultureIgnoreCase);
                                 // int.Parse throws FormatException on text that is not a number
                                 // and OverflowException on values outside the Int32 range. Either
@@ -143,15 +143,15 @@ namespace GarneTix.ExchangeAutoresponder.Library.SettingsReader
                                 cRule.Protection.Interval = iinterval;
                                 cRule.Protection.Per = iper;
                             }
-                            else if (grandRule.Name == "time")
+                            else if (partNode.Name == "time")
                             {
 
-                                string type = grandRule.Attributes["type"].InnerText;
-                                string dateFrom = grandRule.Attributes["date-from"].InnerText;
-                                string dateTo = grandRule.Attributes["date-to"].InnerText;
-                                string allDay = grandRule.Attributes["all-day"].InnerText;
-                                string timeFrom = grandRule.Attributes["time-from"].InnerText;
-                                string timeTo = grandRule.Attributes["time-to"].InnerText;
+                                string type = partNode.Attributes["type"].InnerText;
+                                string dateFrom = partNode.Attributes["date-from"].InnerText;
+                                string dateTo = partNode.Attributes["date-to"].InnerText;
+                                string allDay = partNode.Attributes["all-day"].InnerText;
+                                string timeFrom = partNode.Attributes["time-from"].InnerText;
+                                string timeTo = partNode.Attributes["time-to"].InnerText;
 
                                 TimeScheduleType ttype = TimeScheduleTypeExt.FromString(type);
                                 // Dates are read as "yyyy-MM-dd" and times as "HH:mm", so
@@ -162,31 +162,31 @@ namespace GarneTix.ExchangeAutoresponder.Library.SettingsReader
                                 DateTime tmFrom = DateTimeUtils.Parse(timeFrom, "HH:mm");
                                 DateTime tmTo = DateTimeUtils.Parse(timeTo, "HH:mm");
 
-                                foreach (XmlNode child2 in grandRule.ChildNodes)
+                                foreach (XmlNode customNode in partNode.ChildNodes)
                                 {
                                     // Only "custom" children become schedule items. Any other
                                     // child of "time" is passed over.
-                                    if (child2.Name != "custom")
+                                    if (customNode.Name != "custom")
                                     {
                                         continue;
                                     }
-                                    string uname = child2.Attributes["name"].InnerText;
-                                    string utype = child2.Attributes["type"].InnerText;
-                                    string udaily = child2.Attributes["daily"].InnerText;
-                                    string uweekly = child2.Attributes["weekly"].InnerText;
-                                    string uallDay = child2.Attributes["all-day"].InnerText;
-                                    string utimeFrom = child2.Attributes["time-from"].InnerText;
-                                    string utimeTo = child2.Attributes["time-to"].InnerText;
+                                    string uname = customNode.Attributes["name"].InnerText;
+                                    string utype = customNode.Attributes["type"].InnerText;
+                                    string udaily = customNode.Attributes["daily"].InnerText;
+                                    string uweekly = customNode.Attributes["weekly"].InnerText;
+                                    string uallDay = customNode.Attributes["all-day"].InnerText;
+                                    string utimeFrom = customNode.Attributes["time-from"].InnerText;
+                                    string utimeTo = customNode.Attributes["time-to"].InnerText;
 
-                                    string udateRange = child2.Attributes["date-range"].InnerText;
-                                    string udateFrom = child2.Attributes["date-from"].InnerText;
-                                    string udateTo = child2.Attributes["date-to"].InnerText;
+                                    string udateRange = customNode.Attributes["date-range"].InnerText;
+                                    string udateFrom = customNode.Attributes["date-from"].InnerText;
+                                    string udateTo = customNode.Attributes["date-to"].InnerText;
 
                                     TimeScheduleCustomType uttype = TimeScheduleCustomTypeExt.FromString(utype);
-                                    WeekDays udaDaily = WeekDaysExt.FromString(udaily);
+                                    WeekDays udailyPattern = WeekDaysExt.FromString(udaily);
                                     // The daily and weekly day patterns are parsed by the same
                                     // day-set converter.
-                                    WeekDays uveekKly = WeekDaysExt.FromString(uweekly);
+                                    WeekDays uweeklyPattern = WeekDaysExt.FromString(uweekly);
                                     
                                     bool uisAllDay = uallDay.Equals("yes", StringComparison.InvariantCultureIgnoreCase);
                                     DateTime utmFrom = DateTimeUtils.Parse(utimeFrom, "HH:mm");
@@ -199,8 +199,8 @@ namespace GarneTix.ExchangeAutoresponder.Library.SettingsReader
                                     TimeScheduleCustomItem tc = new TimeScheduleCustomItem();
                                     tc.Name = uname;
                                     tc.Type = uttype;
-                                    tc.DailyPattern = udaDaily;
-                                    tc.WeeklyPattern = uveekKly;
+                                    tc.DailyPattern = udailyPattern;
+                                    tc.WeeklyPattern = uweeklyPattern;
                                     tc.TimeAllDayEnabled = uisAllDay;
                                     tc.TimeRangeFrom = utmFrom;
                                     tc.TimeRangeTo = utmTo;

@@ -43,9 +43,8 @@ namespace GarneTix.ExchangeAutoresponder.Library.SettingsReader
                 // settings at their existing values.
                 if (child.Name == "options")
                 {
-                    foreach (var elem in child.ChildNodes)
+                    foreach (XmlNode node in child.ChildNodes)
                     {
-                        var node = (XmlNode)elem;
                         switch (node.Name)
                         {
                             case "skip-trigger-autoreply":
@@ -74,9 +73,8 @@ namespace GarneTix.ExchangeAutoresponder.Library.SettingsReader
                 {
                     // Every element under rules is taken as a rule; comments and other nodes are
                     // passed over.
-                    foreach (var elem in child.ChildNodes.OfType<XmlElement>())
+                    foreach (var node in child.ChildNodes.OfType<XmlElement>())
                     {
-                        var node = (XmlNode)elem;
                         var rule = new Rule();
                         // The name, active, description and id attributes are required: a missing
                         // one throws a NullReferenceException and stops loading all later rules.
@@ -86,139 +84,135 @@ namespace GarneTix.ExchangeAutoresponder.Library.SettingsReader
                         rule.Active = node.Attributes["active"].InnerText == "yes";
                         rule.Description = node.Attributes["description"].InnerText;
                         rule.Id = node.Attributes["id"].InnerText;
-                        foreach (var child2 in node.ChildNodes)
+                        foreach (XmlNode partNode in node.ChildNodes)
                         {
-                            if (child2 is XmlNode)
+                            // Child names are compared lowercased here, but every nested
+                            // element below is matched case-sensitively.
+                            switch (partNode.Name.ToLower())
                             {
-                                var node2 = (XmlNode)child2;
-                                // Child names are compared lowercased here, but every nested
-                                // element below is matched case-sensitively.
-                                switch (node2.Name.ToLower())
-                                {
-                                    case "conditions":
+                                case "conditions":
+                                    {
+                                        // A missing type attribute on conditions throws. Any
+                                        // value other than "any" makes conditions require all
+                                        // items.
+                                        rule.Conditions.Items = ParseRequirement(partNode);
+                                        rule.Conditions.MatchType = partNode.Attributes["type"].InnerText == "any" ? RequirementsMatchType.ANY : RequirementsMatchType.ALL;
+                                        break;
+                                    }
+                                case "exceptions":
+                                    {
+                                        rule.Exceptions.Items = ParseRequirement(partNode);
+                                        // Defaults are reversed from conditions: exceptions
+                                        // apply on any match unless type is exactly "all".
+                                        rule.Exceptions.MatchType = partNode.Attributes["type"].InnerText == "all" ? RequirementsMatchType.ALL : RequirementsMatchType.ANY;
+                                        break;
+                                    }
+                                case "autoreply":
+                                    {
+                                        // A later element of the same name replaces the
+                                        // earlier one; only the last autoreply, template,
+                                        // protection or time element counts.
+                                        rule.AutoreplyDesc = ParseAutoReply(partNode);
+                                        break;
+                                    }
+                                case "template":
+                                    {
+                                        rule.Template = ParseTemplate(partNode);
+                                        break;
+                                    }
+                                case "protection":
+                                    {
+                                        // All four attributes are required; int.Parse throws
+                                        // on empty or non-numeric max or interval, and on
+                                        // values beyond int range.
+                                        var active = partNode.Attributes["active"].InnerText;
+                                        var max = partNode.Attributes["max"].InnerText;
+                                        var interval = partNode.Attributes["interval"].InnerText;
+                                        var per = partNode.Attributes["per"].InnerText;
+                                        var pActive = active.Equals("yes", StringComparison.InvariantCultureIgnoreCase);
+                                        // Example: max="5" interval="1" per="hour" reads as at
+                                        // most 5 within 1 hour, if per parses to HOUR.
+                                        var pMax = int.Parse(max);
+                                        var pInterval = int.Parse(interval);
+                                        var pPer = IntervalUnitTypeExt.FromString(per);
+                                        rule.Protection.Active = pActive;
+                                        rule.Protection.Max = pMax;
+                                        rule.Protection.Interval = pInterval;
+                                        rule.Protection.Per = pPer;
+                                        break;
+                                    }
+                                case "time":
+                                    {
+                                        // All six attributes must exist even when the type
+                                        // does not use them, since any missing one throws.
+                                        var sType = partNode.Attributes["type"].InnerText;
+                                        var sDateFrom = partNode.Attributes["date-from"].InnerText;
+                                        var sDateTo = partNode.Attributes["date-to"].InnerText;
+                                        var sAllDay = partNode.Attributes["all-day"].InnerText;
+                                        var sTimeFrom = partNode.Attributes["time-from"].InnerText;
+                                        var sTimeTo = partNode.Attributes["time-to"].InnerText;
+                                        var type = TimeScheduleTypeExt.FromString(sType);
+                                        // Dates are read as yyyy-MM-dd, e.g. "2020-03-01"; an
+                                        // unparsable value becomes the current time, not an
+                                        // error.
+                                        var dateFrom = DateTimeUtils.Parse(sDateFrom, "yyyy-MM-dd");
+                                        var dateTo = DateTimeUtils.Parse(sDateTo, "yyyy-MM-dd");
+                                        var allDay = sAllDay.Equals("yes", StringComparison.InvariantCultureIgnoreCase);
+                                        // Times are read as HH:mm with today's date; only the
+                                        // time part is meaningful.
+                                        var timeFrom = DateTimeUtils.Parse(sTimeFrom, "HH:mm");
+                                        var timeTo = DateTimeUtils.Parse(sTimeTo, "HH:mm");
+                                        // Only custom elements are read; every listed
+                                        // attribute must be present on each.
+                                        foreach (XmlNode customNode in partNode.ChildNodes)
                                         {
-                                            // A missing type attribute on conditions throws. Any
-                                            // value other than "any" makes conditions require all
-                                            // items.
-                                            rule.Conditions.Items = ParseRequirement(node2);
-                                            rule.Conditions.MatchType = node2.Attributes["type"].InnerText == "any" ? RequirementsMatchType.ANY : RequirementsMatchType.ALL;
-                                            break;
+                                            if (customNode.Name != "custom") continue;
+                                            var sName = customNode.Attributes["name"].InnerText;
+                                            var sTypeCustom = customNode.Attributes["type"].InnerText;
+                                            var sDaily = customNode.Attributes["daily"].InnerText;
+                                            var sWeekly = customNode.Attributes["weekly"].InnerText;
+                                            var sTimeAllDay = customNode.Attributes["all-day"].InnerText;
+                                            var sTimeRangeFrom = customNode.Attributes["time-from"].InnerText;
+                                            var sTimeRangeTo = customNode.Attributes["time-to"].InnerText;
+                                            var sDateRange = customNode.Attributes["date-range"].InnerText;
+                                            var sCustomDateFrom = customNode.Attributes["date-from"].InnerText;
+                                            var sCustomDateTo = customNode.Attributes["date-to"].InnerText;
+                                            var pTypeCustom = TimeScheduleCustomTypeExt.FromString(sTypeCustom);
+                                            var pDaily = WeekDaysExt.FromString(sDaily);
+                                            var pWeekly = WeekDaysExt.FromString(sWeekly);
+                                            var pTimeAllDay = sTimeAllDay.Equals("yes", StringComparison.InvariantCultureIgnoreCase);
+                                            var pTimeRangeFrom = DateTimeUtils.Parse(sTimeRangeFrom, "HH:mm");
+                                            var pTimeRangeTo = DateTimeUtils.Parse(sTimeRangeTo, "HH:mm");
+                                            var pDateRange = sDateRange.Equals("yes", StringComparison.InvariantCultureIgnoreCase);
+                                            var pDateFrom = DateTimeUtils.Parse(sCustomDateFrom, "yyyy-MM-dd");
+                                            var pDateTo = DateTimeUtils.Parse(sCustomDateTo, "yyyy-MM-dd");
+                                            var item = new TimeScheduler.TimeScheduleCustomItem();
+                                            item.Name = sName;
+                                            item.Type = pTypeCustom;
+                                            item.DailyPattern = pDaily;
+                                            item.WeeklyPattern = pWeekly;
+                                            item.TimeAllDayEnabled = pTimeAllDay;
+                                            item.TimeRangeFrom = pTimeRangeFrom;
+                                            item.TimeRangeTo = pTimeRangeTo;
+                                            item.DateRangeEnabled = pDateRange;
+                                            item.DateRangeFrom = pDateFrom;
+                                            item.DateRangeTo = pDateTo;
+                                            // Items are appended, so a second time element adds
+                                            // to the items of the first instead of replacing
+                                            // them.
+                                            rule.Time.CustomItems.Add(item);
                                         }
-                                    case "exceptions":
-                                        {
-                                            rule.Exceptions.Items = ParseRequirement(node2);
-                                            // Defaults are reversed from conditions: exceptions
-                                            // apply on any match unless type is exactly "all".
-                                            rule.Exceptions.MatchType = node2.Attributes["type"].InnerText == "all" ? RequirementsMatchType.ALL : RequirementsMatchType.ANY;
-                                            break;
-                                        }
-                                    case "autoreply":
-                                        {
-                                            // A later element of the same name replaces the
-                                            // earlier one; only the last autoreply, template,
-                                            // protection or time element counts.
-                                            rule.AutoreplyDesc = ParseAutoReply(node2);
-                                            break;
-                                        }
-                                    case "template":
-                                        {
-                                            rule.Template = ParseTemplate(node2);
-                                            break;
-                                        }
-                                    case "protection":
-                                        {
-                                            // All four attributes are required; int.Parse throws
-                                            // on empty or non-numeric max or interval, and on
-                                            // values beyond int range.
-                                            var active = node2.Attributes["active"].InnerText;
-                                            var max = node2.Attributes["max"].InnerText;
-                                            var interval = node2.Attributes["interval"].InnerText;
-                                            var per = node2.Attributes["per"].InnerText;
-                                            var pActive = active.Equals("yes", StringComparison.InvariantCultureIgnoreCase);
-                                            // Example: max="5" interval="1" per="hour" reads as at
-                                            // most 5 within 1 hour, if per parses to HOUR.
-                                            var pMax = int.Parse(max);
-                                            var pInterval = int.Parse(interval);
-                                            var pPer = IntervalUnitTypeExt.FromString(per);
-                                            rule.Protection.Active = pActive;
-                                            rule.Protection.Max = pMax;
-                                            rule.Protection.Interval = pInterval;
-                                            rule.Protection.Per = pPer;
-                                            break;
-                                        }
-                                    case "time":
-                                        {
-                                            // All six attributes must exist even when the type
-                                            // does not use them, since any missing one throws.
-                                            var sType = node2.Attributes["type"].InnerText;
-                                            var sDateFrom = node2.Attributes["date-from"].InnerText;
-                                            var sDateTo = node2.Attributes["date-to"].InnerText;
-                                            var sAllDay = node2.Attributes["all-day"].InnerText;
-                                            var sTimeFrom = node2.Attributes["time-from"].InnerText;
-                                            var sTimeTo = node2.Attributes["time-to"].InnerText;
-                                            var type = TimeScheduleTypeExt.FromString(sType);
-                                            // Dates are read as yyyy-MM-dd, e.g. "2020-03-01"; an
-                                            // unparsable value becomes the current time, not an
-                                            // error.
-                                            var dateFrom = DateTimeUtils.Parse(sDateFrom, "yyyy-MM-dd");
-                                            var dateTo = DateTimeUtils.Parse(sDateTo, "yyyy-MM-dd");
-                                            var allDay = sAllDay.Equals("yes", StringComparison.InvariantCultureIgnoreCase);
-                                            // Times are read as HH:mm with today's date; only the
-                                            // time part is meaningful.
-                                            var timeFrom = DateTimeUtils.Parse(sTimeFrom, "HH:mm");
-                                            var timeTo = DateTimeUtils.Parse(sTimeTo, "HH:mm");
-                                            // Only custom elements are read; every listed
-                                            // attribute must be present on each.
-                                            foreach (XmlNode child2_1 in node2.ChildNodes)
-                                            {
-                                                if (child2_1.Name != "custom") continue;
-                                                var sName = child2_1.Attributes["name"].InnerText;
-                                                var sTypeCustom = child2_1.Attributes["type"].InnerText;
-                                                var sDaily = child2_1.Attributes["daily"].InnerText;
-                                                var sWeekly = child2_1.Attributes["weekly"].InnerText;
-                                                var sTimeAllDay = child2_1.Attributes["all-day"].InnerText;
-                                                var sTimeRangeFrom = child2_1.Attributes["time-from"].InnerText;
-                                                var sTimeRangeTo = child2_1.Attributes["time-to"].InnerText;
-                                                var sDateRange = child2_1.Attributes["date-range"].InnerText;
-                                                var sDateFrom_ = child2_1.Attributes["date-from"].InnerText;
-                                                var sDateTo_ = child2_1.Attributes["date-to"].InnerText;
-                                                var pTypeCustom = TimeScheduleCustomTypeExt.FromString(sTypeCustom);
-                                                var pDaily = WeekDaysExt.FromString(sDaily);
-                                                var pWeekly = WeekDaysExt.FromString(sWeekly);
-                                                var pTimeAllDay = sTimeAllDay.Equals("yes", StringComparison.InvariantCultureIgnoreCase);
-                                                var pTimeRangeFrom = DateTimeUtils.Parse(sTimeRangeFrom, "HH:mm");
-                                                var pTimeRangeTo = DateTimeUtils.Parse(sTimeRangeTo, "HH:mm");
-                                                var pDateRange = sDateRange.Equals("yes", StringComparison.InvariantCultureIgnoreCase);
-                                                var pDateFrom = DateTimeUtils.Parse(sDateFrom_, "yyyy-MM-dd");
-                                                var pDateTo = DateTimeUtils.Parse(sDateTo_, "yyyy-MM-dd");
-                                                var item = new TimeScheduler.TimeScheduleCustomItem();
-                                                item.Name = sName;
-                                                item.Type = pTypeCustom;
-                                                item.DailyPattern = pDaily;
-                                                item.WeeklyPattern = pWeekly;
-                                                item.TimeAllDayEnabled = pTimeAllDay;
-                                                item.TimeRangeFrom = pTimeRangeFrom;
-                                                item.TimeRangeTo = pTimeRangeTo;
-                                                item.DateRangeEnabled = pDateRange;
-                                                item.DateRangeFrom = pDateFrom;
-                                                item.DateRangeTo = pDateTo;
-                                                // Items are appended, so a second time element adds
-                                                // to the items of the first instead of replacing
-                                                // them.
-                                                rule.Time.CustomItems.Add(item);
-                                            }
-                                            // The schedule fields are set after the custom items,
-                                            // but all were parsed first, so a throw leaves them
-                                            // untouched.
-                                            rule.Time.Type = type;
-                                            rule.Time.DateRangeFrom = dateFrom;
-                                            rule.Time.DateRangeTo = dateTo;
-                                            rule.Time.AllDayEnabled = allDay;
-                                            rule.Time.TimeRangeFrom = timeFrom;
-                                            rule.Time.TimeRangeTo = timeTo;
-                                            break;
-                                        }
-                                }
+                                        // The schedule fields are set after the custom items,
+                                        // but all were parsed first, so a throw leaves them
+                                        // untouched.
+                                        rule.Time.Type = type;
+                                        rule.Time.DateRangeFrom = dateFrom;
+                                        rule.Time.DateRangeTo = dateTo;
+                                        rule.Time.AllDayEnabled = allDay;
+                                        rule.Time.TimeRangeFrom = timeFrom;
+                                        rule.Time.TimeRangeTo = timeTo;
+                                        break;
+                                    }
                             }
                         }
                         // The rule is added only once fully parsed; a throw above leaves earlier
@@ -237,9 +231,8 @@ namespace GarneTix.ExchangeAutoresponder.Library.SettingsReader
         private AutoReplyDesc ParseAutoReply(XmlNode input)
         {
             var desc = new AutoReplyDesc();
-            foreach (var child in input.ChildNodes)
+            foreach (XmlNode node in input.ChildNodes)
             {
-                var node = (XmlNode)child;
                 switch (node.Name)
                 {
                     case "sender":
@@ -259,10 +252,8 @@ namespace GarneTix.ExchangeAutoresponder.Library.SettingsReader
                         var attAddress = this.Attribute(node, "address");
                         // Only the exact lowercase "custom" selects CUSTOM; anything else,
                         // including empty, means the sender address.
-                        var type = attType=="custom" ? ReplyToHeaderType.CUSTOM : ReplyToHeaderType.SENDER_ADDRESS;
-                        var address = attAddress;
-                        desc.ReplyTo.Type = type;
-                        desc.ReplyTo.Address = address;
+                        desc.ReplyTo.Type = attType=="custom" ? ReplyToHeaderType.CUSTOM : ReplyToHeaderType.SENDER_ADDRESS;
+                        desc.ReplyTo.Address = attAddress;
                         break;
                     case "delivery":
                         {
@@ -288,9 +279,8 @@ namespace GarneTix.ExchangeAutoresponder.Library.SettingsReader
         private ContentDesc ParseContent(XmlNode input)
         {
             var desc = new ContentDesc();
-            foreach (var child in input.ChildNodes)
+            foreach (XmlNode node in input.ChildNodes)
             {
-                var node = (XmlNode)child;
                 switch (node.Name)
                 {
                    case "subject":                            
@@ -308,9 +298,9 @@ namespace GarneTix.ExchangeAutoresponder.Library.SettingsReader
         private string Attribute(XmlNode node, string input)
         {
             if (node == null) return string.Empty;
-            var node2 = node.Attributes[input];
-            if (node2 == null) return string.Empty;
-            return node2.InnerText;
+            var attr = node.Attributes[input];
+            if (attr == null) return string.Empty;
+            return attr.InnerText;
         }
 
         /// <summary>
@@ -341,26 +331,24 @@ namespace GarneTix.ExchangeAutoresponder.Library.SettingsReader
         private List<IRequirement> ParseRequirement(XmlNode child)
         {
             var items = new List<IRequirement>();
-            foreach (var child2 in child.ChildNodes)
+            foreach (XmlNode node in child.ChildNodes)
             {
-                var node2 = (XmlNode)child2;
-                if (node2.Name == "sender")
+                if (node.Name == "sender")
                 {
-                    var address = node2.Attributes["email"].InnerText;
-                    var _vMatchType = node2.Attributes["type"].InnerText;
-                    var vMatchType = ValueMatchTypeExt.FromStringXml(_vMatchType);
-                    var item = new SenderRequirement(address, vMatchType);
-                    items.Add(item);
+                    var address = node.Attributes["email"].InnerText;
+                    var sMatchType = node.Attributes["type"].InnerText;
+                    var vMatchType = ValueMatchTypeExt.FromStringXml(sMatchType);
+                    items.Add(new SenderRequirement(address, vMatchType));
                 }
-                else if (node2.Name == "recipient")
+                else if (node.Name == "recipient")
                 {
-                    var address = node2.Attributes["email"].InnerText;
-                    var _vMatchType = node2.Attributes["type"].InnerText;
-                    var searchType = node2.Attributes["search"].InnerText;
-                    var allOrAllMatchType = node2.Attributes["match"].InnerText;
-                    var vMatchType = ValueMatchTypeExt.FromStringXml(_vMatchType);
+                    var address = node.Attributes["email"].InnerText;
+                    var sMatchType = node.Attributes["type"].InnerText;
+                    var searchType = node.Attributes["search"].InnerText;
+                    var allOrAnyMatchType = node.Attributes["match"].InnerText;
+                    var vMatchType = ValueMatchTypeExt.FromStringXml(sMatchType);
                     var sIn = RecipientSearchInTypeExt.FromString(searchType);
-                    var allOrAny = AllOrAnyTypeExt.FromString(allOrAllMatchType);
+                    var allOrAny = AllOrAnyTypeExt.FromString(allOrAnyMatchType);
                     var item = new RecipientRequirement();
                     item.Address = address;
                     item.ValueMatchType = vMatchType;
@@ -368,28 +356,24 @@ namespace GarneTix.ExchangeAutoresponder.Library.SettingsReader
                     item.AllOrAnyMatchType = allOrAny;
                     items.Add(item);
                 }
-                else if (node2.Name == "subject")
+                else if (node.Name == "subject")
                 {
-                    var value = node2.Attributes["value"].InnerText;
-                    var _vMatchType = node2.Attributes["type"].InnerText;
-                    var vMatchType = ValueMatchTypeExt.FromStringXml(_vMatchType);
-                    var item = new SubjectRequirement(value, vMatchType);
-                    items.Add(item);
+                    var value = node.Attributes["value"].InnerText;
+                    var sMatchType = node.Attributes["type"].InnerText;
+                    var vMatchType = ValueMatchTypeExt.FromStringXml(sMatchType);
+                    items.Add(new SubjectRequirement(value, vMatchType));
                 }
-                else if (node2.Name == "all-messages")
+                else if (node.Name == "all-messages")
                 {
-                    var item = new AllMessagesRequirement();
-                    items.Add(item);
+                    items.Add(new AllMessagesRequirement());
                 }
-                else if (node2.Name == "has-attachment")
+                else if (node.Name == "has-attachment")
                 {
-                    var item = new HasAttachmentRequirement();
-                    items.Add(item);
+                    items.Add(new HasAttachmentRequirement());
                 }
-                else if (node2.Name == "has-not-attachment")
+                else if (node.Name == "has-not-attachment")
                 {
-                    var item = new HasNotAttachmentRequirement();
-                    items.Add(item);
+                    items.Add(new HasNotAttachmentRequirement());
                 }
             }
             return items;
