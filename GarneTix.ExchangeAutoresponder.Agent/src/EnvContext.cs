@@ -15,9 +15,7 @@ namespace GarneTix.ExchangeAutoresponder.Agent
             {
                 // The data folder is a subfolder, named after the application, inside the
                 // machine-wide common application data folder.
-                string dataFolderPath = Path.Combine(Environment.GetFolderPath(System.Environment.SpecialFolder.CommonApplicationData), ApplicationName);
-
-                return dataFolderPath;
+                return Path.Combine(Environment.GetFolderPath(System.Environment.SpecialFolder.CommonApplicationData), ApplicationName);
             }
         }
 

@@ -56,13 +56,13 @@ namespace GarneTix.ExchangeAutoresponder.Agent
                 // Replies built in SendAutoReply carry this header with the value auto-reply, and
                 // skipping them stops the agent answering itself. Only the first occurrence is
                 // compared, ignoring case.
-                Header[] autoreplyMessage = headerList.FindAll("X-ZENVIVO-Exchange-Message-Type");
+                Header[] autoreplyMessage = headerList.FindAll(DEFS.ZENVIVO_HEADER_NAME);
 
                 if (autoreplyMessage != null && autoreplyMessage.Length >= 1)
                 {
                     Header header = autoreplyMessage[0];
 
-                    if (string.Compare(header.Value, "auto-reply", true) == 0)
+                    if (string.Compare(header.Value, DEFS.ZENVIVO_HEADER_VALUE, true) == 0)
                     {
                         log.Info("internal auto reply message, skipping processing");
                         return;
@@ -77,13 +77,13 @@ namespace GarneTix.ExchangeAutoresponder.Agent
                 // end of this handler is not answered again.
                 if (settings.SkipTriggerAutoreply)
                 {
-                    Header[] autoreplyTrigger = headerList.FindAll("X-ZENVIVO-Autoreply-Trigger");
+                    Header[] autoreplyTrigger = headerList.FindAll(DEFS.ZENVIVO_HEADER_TRIGGER_NAME);
 
                     if (autoreplyTrigger != null && autoreplyTrigger.Length >= 1)
                     {
                         Header header = autoreplyTrigger[0];
 
-                        if (string.Compare(header.Value, "yes", true) == 0)
+                        if (string.Compare(header.Value, DEFS.ZENVIVO_HEADER_TRIGGER_VALUE, true) == 0)
                         {
                             log.Info("this message was already a trigger for autoreply, skipping processing");
                             return;
@@ -371,9 +371,9 @@ namespace GarneTix.ExchangeAutoresponder.Agent
 
                 // The trigger header is appended only after the reply has been submitted, so a
                 // message is marked only when it actually caused a reply.
-                log.Info("message triggered an autoreply: {0}:{1}", "X-ZENVIVO-Autoreply-Trigger", "yes");
+                log.Info("message triggered an autoreply: {0}:{1}", DEFS.ZENVIVO_HEADER_TRIGGER_NAME, DEFS.ZENVIVO_HEADER_TRIGGER_VALUE);
 
-                TextHeader triggerHeader = new TextHeader("X-ZENVIVO-Autoreply-Trigger", "yes");
+                TextHeader triggerHeader = new TextHeader(DEFS.ZENVIVO_HEADER_TRIGGER_NAME, DEFS.ZENVIVO_HEADER_TRIGGER_VALUE);
 
                 headerList.AppendChild(triggerHeader);
             }
@@ -443,11 +443,11 @@ namespace GarneTix.ExchangeAutoresponder.Agent
             emailMessage.Subject = subject;
 
 
-            log.Info("autoreply header {0}:{1}", "X-ZENVIVO-Exchange-Message-Type", "auto-reply");
+            log.Info("autoreply header {0}:{1}", DEFS.ZENVIVO_HEADER_NAME, DEFS.ZENVIVO_HEADER_VALUE);
 
             // This marker makes the submission handler skip this reply when the reply passes back
             // through the agent.
-            emailMessage.MimeDocument.RootPart.Headers.AppendChild(new TextHeader("X-ZENVIVO-Exchange-Message-Type", "auto-reply"));
+            emailMessage.MimeDocument.RootPart.Headers.AppendChild(new TextHeader(DEFS.ZENVIVO_HEADER_NAME, DEFS.ZENVIVO_HEADER_VALUE));
 
 
             if (replyTo.Enabled)
