@@ -32,8 +32,7 @@ namespace GarneTix.ExchangeAutoresponder.Admin
 
 			InitializeComponent();
 
-			string versionMark = "";
-			versionMark = DEFS.FOR_EXCHANGE_2007_2010;
+			string versionMark = DEFS.FOR_EXCHANGE_2007_2010;
 			this.Text = string.Format("{0} {1}", DEFS.APP_NAME, versionMark);
 
 			wndLabelAppVersion.Text = string.Format("{0} {1}",
@@ -433,10 +432,9 @@ namespace GarneTix.ExchangeAutoresponder.Admin
 		{
 			SettingsReader reader = new SettingsReader(DEFS.GetApplicationDirectoryPath());
 			var settings = (Settings)this.Context.Get(typeof(Settings));
-			var readSTT = reader.Settings;
 			// The Settings instance held by the context is kept and given the values read from
 			// disk.
-			settings.Set(readSTT);
+			settings.Set(reader.Settings);
 
 			ReloadRules();
 		}

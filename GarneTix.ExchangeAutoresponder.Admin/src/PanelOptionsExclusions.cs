@@ -53,18 +53,18 @@ namespace GarneTix.ExchangeAutoresponder.Admin {
 
 		public string Content {
 			get {
-				String s = wndTextBoxExclusions.Text.Trim();
-				s = s.Replace("\r\n", ";");
-				String[] ss = s.Split(';');
-				var b = new StringBuilder();
-				foreach (String sss in ss) {
-					if (String.IsNullOrEmpty(sss.Trim())) {
+				String text = wndTextBoxExclusions.Text.Trim();
+				text = text.Replace("\r\n", ";");
+				String[] entries = text.Split(';');
+				var builder = new StringBuilder();
+				foreach (String entry in entries) {
+					if (String.IsNullOrEmpty(entry.Trim())) {
 						continue;
 					}
-					b.Append(sss.Trim());
-					b.Append(";");
+					builder.Append(entry.Trim());
+					builder.Append(";");
 				}
-				return b.ToString();
+				return builder.ToString();
 			}
 
 			set {

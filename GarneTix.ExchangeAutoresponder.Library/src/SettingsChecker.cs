@@ -41,7 +41,7 @@ namespace GarneTix.ExchangeAutoresponder.Library
             }
             else
             {
-                log.Info("checking global exclusions: {0}", length < 0 ? 0 : length);
+                log.Info("checking global exclusions: {0}", length);
                 foreach (string ex in globExclusions)
                 {
                     if (string.IsNullOrEmpty(ex))
