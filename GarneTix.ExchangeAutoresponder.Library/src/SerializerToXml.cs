@@ -5,7 +5,7 @@ using System.Xml.Serialization;
 
 namespace GarneTix.ExchangeAutoresponder.Library
 {
-    public class SerialilzerToXml
+    public class SerializerToXml
     {
         /// <summary>
         /// The XML text comes from UTF-16 bytes, so the declaration names utf-16 and Deserialize
