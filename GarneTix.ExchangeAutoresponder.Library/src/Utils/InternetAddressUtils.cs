@@ -20,10 +20,10 @@ namespace GarneTix.ExchangeAutoresponder.Library.Utils
             // End becomes the length between the brackets: for "Bob <b@x>" start is 5 and end 7,
             // giving length 3, "b@x".
             end = end - start;
-            var addressx = input.Substring(start, end).Trim();
+            var innerAddress = input.Substring(start, end).Trim();
             // Empty brackets such as "Bob <>" keep the whole input as address.
-            if (string.IsNullOrEmpty(addressx)) return address;
-            address = new EmailRecipient(display, addressx);
+            if (string.IsNullOrEmpty(innerAddress)) return address;
+            address = new EmailRecipient(display, innerAddress);
             return address;
         }        
     }
