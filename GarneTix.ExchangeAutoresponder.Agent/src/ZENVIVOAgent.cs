@@ -105,9 +105,6 @@ namespace GarneTix.ExchangeAutoresponder.Agent
 
                     foreach (string exclusionHeader in exclusions)
                     {
-                        if (string.IsNullOrEmpty(exclusionHeader))
-                            continue;
-
                         string[] headerPieces = exclusionHeader.Split(new char[] { ':' });
 
                         if (headerPieces.Length != 2)

@@ -44,9 +44,6 @@ namespace GarneTix.ExchangeAutoresponder.Library
                 log.Info("checking global exclusions: {0}", length);
                 foreach (string ex in globExclusions)
                 {
-                    if (string.IsNullOrEmpty(ex))
-                        continue;
-
                     if (this.MatchWithValueType(EmailMessage.From.SmtpAddress, ex.Trim(), ValueMatchType.WILDCARDS))
                     {
                         log.Info("exclusion matched, skipping");
